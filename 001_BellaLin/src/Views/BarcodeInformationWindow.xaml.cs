@@ -1,0 +1,28 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using BellaLin.Views.Helper;
+
+namespace BellaLin.Views
+{
+    /// <summary>
+    /// BarcodeInformationWindow.xaml 的交互逻辑
+    /// </summary>
+    public partial class BarcodeInformationWindow : Window
+    {
+        public BarcodeInformationWindow()
+        {
+            this.InitializeComponent();
+        }
+        /// <summary>
+        /// Runs once the native window handle exists, so the icon is removed after base
+        /// initialization completes.
+        /// </summary>
+        protected override void OnSourceInitialized(EventArgs e)
+        {
+            base.OnSourceInitialized(e);
+            ///アイコンを消す  Delete the icon  
+            IconHelper.RemoveIcon(this);
+        }
+    }
+}

@@ -1,0 +1,66 @@
+using System.Text.RegularExpressions;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Interactivity;
+namespace BellaLin.Views.Behaviors {
+    /// <summary>
+    /// Keeps the text to unsigned digits with no leading zero. A lone "0" is allowed only when
+    /// IsFromFirst is true.
+    /// </summary>
+    public  class IntOnlyTextBoxBehavior : Behavior<TextBox> {
+
+        public static readonly DependencyProperty IsFromFirstProperty =
+            DependencyProperty.Register(nameof(IsFromFirst), typeof(bool),
+                typeof(IntOnlyTextBoxBehavior));
+        public bool IsFromFirst {
+            get => (bool)GetValue(IsFromFirstProperty);
+            set => SetValue(IsFromFirstProperty, value);
+        }
+        protected override void OnAttached() {
+            base.OnAttached();
+            AssociatedObject.TextChanged += this.AssociatedObject_TextChanged;
+            DataObject.AddPastingHandler(AssociatedObject, PastingHandler);
+        }
+        protected override void OnDetaching() {
+            AssociatedObject.TextChanged -= this.AssociatedObject_TextChanged;
+
+            DataObject.RemovePastingHandler(this.AssociatedObject, this.PastingHandler);
+            base.OnDetaching();
+        }
+
+        /// <summary>
+        /// All pasting is blocked, not only pasting of non-digits.
+        /// </summary>
+        private void PastingHandler(object sender, DataObjectPastingEventArgs e) {
+            e.CancelCommand();
+        }
+
+        private void AssociatedObject_TextChanged(object sender, TextChangedEventArgs e) {
+            TextBox Tbox = (TextBox)sender;
+            // TryParse still accepts "-5" and " 7", so a minus sign or spaces can remain, and
+            // digits past int range are stripped to empty.
+            if (!int.TryParse(Tbox.Text, out int resultNumber)) {
+                Tbox.Text = Regex.Replace(Tbox.Text, "[^0-9]", "");
+                Tbox.SelectionStart = Tbox.Text.Length;    // 光标定位到文本框文本最后
+
+            }
+            // Only one leading zero is removed per pass; setting Text raises TextChanged again,
+            // which removes the next.
+            if (Tbox.Text.Length >= 2 && Tbox.Text.Substring(0, 1) == "0") {
+                Tbox.Text = Tbox.Text.Remove(0, 1);
+                Tbox.SelectionStart = Tbox.Text.Length;    // 光标定位到文本框文本最后
+            }
+
+            if (Tbox.Text.ToString() == "0") {
+                if (!IsFromFirst) {
+                    Tbox.Text = "";
+                    Tbox.SelectionStart = Tbox.Text.Length;    // 光标定位到文本框文本最后
+                }
+            }
+            // Trim resets the caret, so its position is saved and put back.
+            int start = Tbox.SelectionStart;
+            Tbox.Text = Tbox.Text.Trim();
+            Tbox.SelectionStart = start;
+        }
+    }
+}

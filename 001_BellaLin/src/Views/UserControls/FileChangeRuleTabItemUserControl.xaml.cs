@@ -1,0 +1,22 @@
+using BellaLin.Settings;
+using BellaLin.ViewModels;
+using BellaLin.ViewModels.UserControls;
+using Livet;
+using ModelStorageClientLibrary.Log;
+using System.Windows;
+using System.Windows.Controls;
+namespace BellaLin.Views.UserControls
+{
+    /// <summary>
+    /// FileChangeRuleTabItemUserControl.xaml の相互作用ロジック
+    /// </summary>
+    public partial class FileChangeRuleTabItemUserControl : UserControl
+    {
+        public FileChangeRuleTabItemUserControl()
+        {
+            // Only loads the XAML; the tab content is driven entirely by its bindings.
+            InitializeComponent();
+        }
+    }
+
+}

@@ -1,0 +1,22 @@
+using BellaLin.ViewModels;
+using BellaLin.ViewModels.UserControls;
+using Livet;
+using BellaLin.Settings;
+using System.Windows;
+using System.Windows.Controls;
+using ModelStorageClientLibrary.Log;
+namespace BellaLin.Views.UserControls
+{
+    /// <summary>
+    /// FileMoveRuleTabItemUserControl.xaml の相互作用ロジック
+    /// </summary>
+    public partial class FileMoveRuleTabItemUserControl : UserControl
+    {
+        public FileMoveRuleTabItemUserControl()
+        {
+            // Only loads the XAML; the tab content is driven entirely by its bindings.
+            InitializeComponent();
+        }
+    }
+
+}
