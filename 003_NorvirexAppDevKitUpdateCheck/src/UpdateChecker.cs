@@ -1,4 +1,4 @@
-using Rendatix.AppDevKit.UpdateCheck.ETC;
+using Norvirex.AppDevKit.UpdateCheck.ETC;
 using System;
 using Norvirex.AppDevKit.UpdateCheck.Communication;
 using Norvirex.AppDevKit.UpdateCheck.Communication.XML.ForUpdateTool;

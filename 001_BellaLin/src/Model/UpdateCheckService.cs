@@ -8,8 +8,8 @@ using System.Globalization;
 using System.Threading;
 using System.Threading.Tasks;
 
-using SDKProtocol = Rendatix.AppDevKit.UpdateCheck.ETC;
-using LDKProtocol = Rendatix.AppDevKit.UpdateCheck.WPF;
+using SDKProtocol = Norvirex.AppDevKit.UpdateCheck.ETC;
+using LDKProtocol = Norvirex.AppDevKit.UpdateCheck.WPF;
 
 namespace BellaLin.Model
 {

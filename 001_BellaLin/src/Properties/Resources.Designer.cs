@@ -1187,9 +1187,9 @@ namespace BellaLin.Properties {
             }
         }
         
-        public static string MsgBox_CheckingBrotherServer_Text01 {
+        public static string MsgBox_CheckingUpdateServer_Text01 {
             get {
-                return ResourceManager.GetString("MsgBox_CheckingBrotherServer_Text01", resourceCulture);
+                return ResourceManager.GetString("MsgBox_CheckingUpdateServer_Text01", resourceCulture);
             }
         }
         

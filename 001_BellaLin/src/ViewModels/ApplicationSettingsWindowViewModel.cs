@@ -1,5 +1,6 @@
 using Norvirex.AppDevKit.UpdateCheck.Models;
 using BellaLin.Models.V2;
+using AppSetting = BellaLin.Models.V2.AppSetting;
 using BellaLin.Models.Util;
 using BellaLin.Models.V1;
 using System;
@@ -79,7 +80,7 @@ namespace BellaLin.ViewModels
                     OutputBarcodeInformation = this.ManagementSetting.Value.OutputBarcodeInformation.Value,
                     CounterMode = this.ManagementSetting.Value.MinFreeNumMode.Value
                         ? CounterMode.NotUsed
-                        : CounterMode.NextOfMaxExist,
+                        : CounterMode.Max,
                     LogPath = this.Information.Value.FolderPath.Value
                 },
                 FolderSettings = this._appSetting.FolderSettings
@@ -96,7 +97,7 @@ namespace BellaLin.ViewModels
         /// 設定結果の取得
         /// </summary>
         /// <returns>OK押下の有無、取り込みの有無、設定内容</returns>
-        public (bool, bool, AppSetting) GetResult()
+        public (bool IsSave, bool IsCommon, AppSetting AppSetting) GetResult()
         {
             return (this._isAccept, this._didImport, GetAppSetting());
         }

@@ -1,6 +1,7 @@
 using Norvirex.AppDevKit.UpdateCheck.Models;
 using BellaLin.Models.V1;
 using BellaLin.Models.V2;
+using AppSetting = BellaLin.Models.V2.AppSetting;
 using BellaLin.Models.Util;
 using System;
 using System.IO;
@@ -51,7 +52,7 @@ namespace BellaLin.ViewModels
                 try
                 {
                     if (!Directory.Exists(Path.GetDirectoryName(loadFilePath))
-                        || !ExportImportUtil.SaveAppSetting(_getApplicationSettingAction(), _selectedIndex, loadFilePath, saveEnd: true))
+                        || !ExportImportUtil.SaveAppSetting(_getApplicationSettingAction(), _selectedIndex, loadFilePath, isExport: true))
                     {
                         MessageBoxUtil.Export_OutputPathInvailed(window);
                     }

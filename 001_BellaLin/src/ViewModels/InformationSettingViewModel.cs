@@ -132,7 +132,7 @@ namespace BellaLin.ViewModels
             var task = Task.Run(async () =>
             {
                 Thread.Sleep(1000);
-                var result = await new UpdateCheckService().CheckUpdate(autoCheckFlag: false, token: cancelTokenSource.Token);
+                var result = await new UpdateCheckService().CheckUpdate(isInspectMode: false, cancelllationToken: cancelTokenSource.Token);
                 updateCheckWindow.Dispatcher.Invoke((Action)updateCheckWindow.Close);
                 return result;
             });
@@ -145,7 +145,7 @@ namespace BellaLin.ViewModels
             var downloadInfo = task.Result.Result;
             UpdateInformation updateInformation = task.Result.Information;
 
-            if (downloadInfo == UpdateCheckResult.Latest && updateInformation.Result == UpdateCheckResultType.Latest)
+            if (downloadInfo == UpdateCheckResult.Succeeded && updateInformation.Result == UpdateCheckResultType.Latest)
             {
                 MessageBoxUtil.LatestVersionAlreadyInstalled((ApplicationSettingsWindow)window);
             }
@@ -186,7 +186,7 @@ namespace BellaLin.ViewModels
             Application.DoEvents();
 
             var downloadResult = task.Result;
-            if (downloadResult == DownloadResult.Success)
+            if (downloadResult == DownloadResult.Succeeded)
             {
                 return filePath;
             }

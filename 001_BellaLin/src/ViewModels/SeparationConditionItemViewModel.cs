@@ -1,6 +1,7 @@
 using BellaLin.Models;
 using BellaLin.Models.V1;
 using BellaLin.Models.V2;
+using SeparationProfile = BellaLin.Models.V2.SeparationProfile;
 using System.Linq;
 using System;
 using System.Collections.Generic;

@@ -109,7 +109,7 @@ namespace BellaLin.ViewModels
             RuleConditionList.ToList().ForEach(x => setting.SeparationProfiles.Add(((SeparationConditionItemViewModel)x).GetSettings()));
             setting.SeparationMode = new SeparationGeneralSetting
             {
-                Mode = IsPageCountSpecified ? Models.V1.SeparationMode.SpecifiedPage : Models.V1.SeparationMode.SpecifiedBarcode,
+                Mode = IsPageCountSpecified ? Models.V1.SeparationMode.SpecifiedPage : Models.V1.SeparationMode.SpecifiedProfile,
                 Monitoring = SeparationEnable,
                 PageCount = PageCount,
             };

@@ -1,5 +1,4 @@
 using BellaLin.Models;
-using BellaLin.PDFLibrary;
 using BellaLin.Views.Helper;
 using System;
 using System.Windows;

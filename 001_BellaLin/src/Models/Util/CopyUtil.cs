@@ -4,14 +4,14 @@ using System.Runtime.Serialization;
 
 namespace BellaLin.Models.Util
 {
-    public class CopyUtil
+    public static class CopyUtil
     {
         /// <summary>
         ///  参照渡しのオブジェクトを再度作るときに、Serializableを使って実装する。
         /// </summary>
         /// <param name="source"></param>
         /// <returns></returns>
-        public static T DeepCopy<T>(T source) where T : class
+        public static T DeepCopy<T>(this T source) where T : class
         {
             // The copy is a DataContractSerializer round trip: only serializable members survive,
             // and an unserializable type throws and is rethrown unchanged.

@@ -97,7 +97,7 @@ namespace BellaLin.Models.V1
                             // cleared here so that each rule collects only its own barcodes.
                             generalSetting.ProcessingObject.IdObjects.Clear();
 
-                            generalSetting.Mode = n.Name == string.Empty ? ProfileMode.Default : ProfileMode.FileName;
+                            generalSetting.Mode = n.Name == string.Empty ? ProfileMode.ID : ProfileMode.FileName;
                             generalSetting.FileNameObject = new FileNameObject { FileName = n.Name };
 
                             // This is the same group as n.Group. Duplicate keys cannot occur after

@@ -1,7 +1,6 @@
 using BellaLin.Properties;
 using BellaLin.Views;
 using BellaLin.Views.Helper;
-using BrotherUpdateCheck;
 using System;
 using System.Windows;
 

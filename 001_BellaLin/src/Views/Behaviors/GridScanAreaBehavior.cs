@@ -5,7 +5,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using BellaLin.ViewModels;
 using BellaLin.Views.UserControls;
-using Microsoft.Xaml.Behaviors;
+using System.Windows.Interactivity;
 
 namespace BellaLin.Views.Behaviors {
     public class GridScanAreaBehavior : Behavior<Canvas> {

@@ -18,6 +18,7 @@ namespace BellaLin.Views.Helper
             value &= ~WS_MINIMIZEBOX;
             NativeMethods.SetWindowLong(windowHandle, GWL_STYLE, value);
         }
+    }
 
         internal static class NativeMethods
         {
@@ -26,6 +27,11 @@ namespace BellaLin.Views.Helper
 
             [DllImport("user32.dll")]
             public static extern int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
+
+            [DllImport("user32.dll")]
+            public static extern IntPtr SendMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+
+            [DllImport("user32.dll")]
+            public static extern bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int x, int y, int cx, int cy, int uFlags);
         }
-    }
 }

@@ -1,8 +1,5 @@
-using BellaLin.Settings;
 using BellaLin.ViewModels;
-using BellaLin.ViewModels.UserControls;
 using Livet;
-using ModelStorageClientLibrary.Log;
 using System.Windows;
 using System.Windows.Controls;
 namespace BellaLin.Views.UserControls

@@ -1,10 +1,7 @@
 using BellaLin.ViewModels;
-using BellaLin.ViewModels.UserControls;
 using Livet;
-using BellaLin.Settings;
 using System.Windows;
 using System.Windows.Controls;
-using ModelStorageClientLibrary.Log;
 namespace BellaLin.Views.UserControls
 {
     /// <summary>

@@ -3,19 +3,9 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
 using Livet;
-using Livet.Behaviors;
-using Livet.Behaviors.DataBind;
-using Livet.Behaviors.Messaging;
-using Livet.Behaviors.Messaging.Windows;
-using Livet.Commands;
-using Livet.EventListeners;
-using Livet.EventListeners.WeakEvents;
 using Livet.Messaging;
-using Livet.Messaging.IO;
-using Livet.Messaging.Windows;
 
 using System.Windows.Interactivity;
-using BellaLin.Settings;
 
 namespace BellaLin.Views.UserControls
 {

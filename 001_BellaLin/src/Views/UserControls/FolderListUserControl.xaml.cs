@@ -1,10 +1,7 @@
 using BellaLin.Models;
-using BellaLin.Settings;
 using BellaLin.Views.Helper;
 using BellaLin.ViewModels;
-using BellaLin.ViewModels.UserControls;
 using Livet;
-using ModelStorageClientLibrary.Log;
 using System.Windows;
 using System.Windows.Controls;
 namespace BellaLin.Views.UserControls

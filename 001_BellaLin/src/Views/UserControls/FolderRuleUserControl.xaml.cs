@@ -1,7 +1,5 @@
 using BellaLin.Views.Helper;
 using BellaLin.ViewModels;
-using BellaLin.ViewModels.UserControls;
-using BellaLin.Settings;
 using Livet;
 using Reactive.Bindings;
 using System.Runtime.CompilerServices;

@@ -1,6 +1,3 @@
-using BellaLin.Settings;
-using BellaLin.ViewModels.UserControls;
-using ModelStorageClientLibrary.Log;
 using System;
 using System.Windows;
 using System.Windows.Controls;
