@@ -207,3 +207,36 @@ namespace System.Windows.Interactivity
         }
     }
 }
+
+namespace System.Windows.Interactivity
+{
+    /// <summary>Runs the bound command with the bound parameter when its trigger fires.</summary>
+    public class InvokeCommandAction : TriggerAction
+    {
+        public static readonly DependencyProperty CommandProperty = DependencyProperty.Register(
+            nameof(Command), typeof(System.Windows.Input.ICommand), typeof(InvokeCommandAction), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty CommandParameterProperty = DependencyProperty.Register(
+            nameof(CommandParameter), typeof(object), typeof(InvokeCommandAction), new PropertyMetadata(null));
+
+        public System.Windows.Input.ICommand Command
+        {
+            get { return (System.Windows.Input.ICommand)GetValue(CommandProperty); }
+            set { SetValue(CommandProperty, value); }
+        }
+
+        public object CommandParameter
+        {
+            get { return GetValue(CommandParameterProperty); }
+            set { SetValue(CommandParameterProperty, value); }
+        }
+
+        protected override void Invoke(object parameter)
+        {
+            if (Command != null && Command.CanExecute(CommandParameter))
+            {
+                Command.Execute(CommandParameter);
+            }
+        }
+    }
+}

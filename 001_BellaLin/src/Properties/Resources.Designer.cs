@@ -1474,5 +1474,40 @@ namespace BellaLin.Properties {
                 return ResourceManager.GetString("TextBlock_BarCode", resourceCulture);
             }
         }
+        public static string AttributeValue {
+            get {
+                return ResourceManager.GetString("AttributeValue", resourceCulture);
+            }
+        }
+        
+        public static string Characters {
+            get {
+                return ResourceManager.GetString("Characters", resourceCulture);
+            }
+        }
+        
+        public static string Check {
+            get {
+                return ResourceManager.GetString("Check", resourceCulture);
+            }
+        }
+        
+        public static string Options {
+            get {
+                return ResourceManager.GetString("Options", resourceCulture);
+            }
+        }
+        
+        public static string Range {
+            get {
+                return ResourceManager.GetString("Range", resourceCulture);
+            }
+        }
+        
+        public static string RuleParameter {
+            get {
+                return ResourceManager.GetString("RuleParameter", resourceCulture);
+            }
+        }
     }
 }

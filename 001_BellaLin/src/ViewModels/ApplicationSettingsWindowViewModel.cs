@@ -70,6 +70,16 @@ namespace BellaLin.ViewModels
             this.Information.Value = new InformationSettingViewModel(this._appSetting.CommonSetting);
         }
 
+        public bool EnableSet => true;
+
+        /// <summary>
+        /// 画面のボタンから OK・Cancel コマンドを実行する
+        /// </summary>
+        public void ButtonEvent(string key)
+        {
+            (key == "ButtonOkPressed" ? this.OKCommand : this.CancelCommand).Execute();
+        }
+
         public AppSetting GetAppSetting()
         {
             return new AppSetting

@@ -175,7 +175,7 @@ namespace BellaLin.ViewModels
             var window = parameter as Window;
             if (window != null)
             {
-                var folder = FileSystemDialogUtil.FolderDialog(SelectedFolderIndex.Value == -1 ? string.Empty : HotFolderList[SelectedFolderIndex.Value].FolderPath.Value, window);
+                var folder = FileSystemDialogUtil.PersonalFolderDialog(SelectedFolderIndex.Value == -1 ? string.Empty : HotFolderList[SelectedFolderIndex.Value].FolderPath.Value, window);
                 // An empty result is treated as a cancelled dialog.
                 if (folder == string.Empty)
                 {
@@ -211,7 +211,7 @@ namespace BellaLin.ViewModels
             var window = parameter as Window;
             if (window != null)
             {
-                var folder = FileSystemDialogUtil.FolderDialog(SelectedFolderIndex.Value == -1 ? string.Empty : HotFolderList[SelectedFolderIndex.Value].FolderPath.Value, window);
+                var folder = FileSystemDialogUtil.PersonalFolderDialog(SelectedFolderIndex.Value == -1 ? string.Empty : HotFolderList[SelectedFolderIndex.Value].FolderPath.Value, window);
                 // Unlike ChangeFolder, no empty-result check comes first; a cancelled dialog is
                 // caught below because Path.GetFileName returns an empty name.
                 if (HotFolderList.Any(x => x.FolderPath.Value == folder))

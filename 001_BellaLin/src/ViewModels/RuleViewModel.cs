@@ -109,6 +109,10 @@ namespace BellaLin.ViewModels
             // through the lambda.
             FileChangeRule = new FileChangeTabItemViewModel(setting.FileChangeSetting, General.BarcodeList.ToList(), General.UpdateBarcodeListSubject, () => FileMoveRule);
             FileMoveRule = new FileMoveTabItemViewModel(setting.FileMoveSetting, General.BarcodeList.ToList(), General.UpdateBarcodeListSubject, () => FileChangeRule, getHotFolderPath);
+            // A barcode added from a condition row goes to the General tab, which passes the new
+            // list on to every tab.
+            new BaseRuleTabItemViewModel[] { SeparationRule, FileChangeRule, FileMoveRule }.ToList()
+                .ForEach(tab => tab.UpdateUsedBarcodeListSubject.Subscribe(General.AddUsedBarcodes));
 
             // Subscribed before Name is assigned so the combined text follows a change to either
             // value. Number 3 with Name "Scan" gives "3.Scan", and until Number is set the text
@@ -240,7 +244,7 @@ namespace BellaLin.ViewModels
                 FileChangeSetting = FileChangeRule.GetSettings(),
                 FileMoveSetting = FileMoveRule.GetSettings(),
                 SeparationSetting = SeparationRule.GetSettings(),
-                GeneralSetting = General.GetSetting(),
+                GeneralSetting = General.GetSettings(),
                 Monitoring = IsEnable.Value
             };
         }

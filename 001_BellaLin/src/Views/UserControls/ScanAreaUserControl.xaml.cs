@@ -16,5 +16,39 @@ namespace BellaLin.Views.UserControls
         {
             InitializeComponent();
         }
+
+        private ViewModels.ScanAreaViewModel ViewModel => (ViewModels.ScanAreaViewModel)DataContext;
+
+        /// <summary>
+        /// A handle starts resizing from its own corner or edge.
+        /// </summary>
+        private void Ellipse_OnMouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            ViewModel.selectedEllipsed.Value = (System.Windows.Shapes.Ellipse)sender;
+            ViewModel.isSelected.Value = true;
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// A press inside the area starts moving it from the point pressed and shows the handles.
+        /// </summary>
+        private void Area_OnMouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            ViewModel.selectedEllipsed.Value = null;
+            ViewModel.clickPoint.Value = e.GetPosition(this);
+            ViewModel.isSelected.Value = true;
+            ViewModel.setSelected.Value = true;
+            EllipseGrid.Visibility = Visibility.Visible;
+        }
+
+        private void ScanArea_OnMouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
+        {
+            ViewModel.isLocation.Value = true;
+        }
+
+        private void ScanArea_OnMouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
+        {
+            ViewModel.isLocation.Value = false;
+        }
     }
 }

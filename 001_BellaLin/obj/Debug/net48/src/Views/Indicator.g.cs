@@ -61,7 +61,7 @@ namespace BellaLin.Views {
                 return;
             }
             _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/BellaLin;component/src/views/indicator.xaml", System.UriKind.Relative);
+            System.Uri resourceLocater = new System.Uri("/BellaLin;component/views/indicator.xaml", System.UriKind.Relative);
             
             #line 1 "../../../../../src/Views/Indicator.xaml"
             System.Windows.Application.LoadComponent(this, resourceLocater);
