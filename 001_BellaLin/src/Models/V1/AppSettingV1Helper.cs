@@ -74,7 +74,7 @@ namespace BellaLin.Models.V1
                     {
                         // In file-name mode the old profiles carry a file name each. Every
                         // distinct file name becomes its own rule, and profiles with an empty file
-                        // name form a Default-mode rule.
+                        // name form a rule for every file (ID mode).
                         generalSetting.MetadataObject = null;
                 
                         // GroupBy keeps groups in the order of first appearance. Only the first
