@@ -13,7 +13,7 @@ using System.Reflection;
 [assembly: System.Reflection.AssemblyCompanyAttribute("Norvirex.AppDevKit.UpdateCheck")]
 [assembly: System.Reflection.AssemblyConfigurationAttribute("Debug")]
 [assembly: System.Reflection.AssemblyFileVersionAttribute("1.0.0.0")]
-[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+4004595f57673104de70f2f876264488f8e051e7")]
+[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+cef813ca4d601c7155daed5e6a6d78bb617276f0")]
 [assembly: System.Reflection.AssemblyProductAttribute("Norvirex.AppDevKit.UpdateCheck")]
 [assembly: System.Reflection.AssemblyTitleAttribute("Norvirex.AppDevKit.UpdateCheck")]
 [assembly: System.Reflection.AssemblyVersionAttribute("1.0.0.0")]
