@@ -165,9 +165,9 @@ namespace BellaLin.ViewModels
             FileFormatList.Add(new FileFormatItemViewModel(Resources.MainWGeneral_CommonSetting_ComBoxItem_TIFF, false));
 
             CanChangeFileName = setting.OutputSetting.FileNameEnable;
-            // The saved format must equal one of the three names exactly. Otherwise IndexOf
-            // returns -1 and the indexing on the next line throws.
-            SelectedFileFormatIndex = FileFormatList.Select(x => x.Name).ToList().IndexOf(setting.OutputSetting.FileFormat);
+            // A saved format that is not one of the three names (e.g. saved under another UI
+            // language) falls back to the first one, PDF.
+            SelectedFileFormatIndex = Math.Max(0, FileFormatList.Select(x => x.Name).ToList().IndexOf(setting.OutputSetting.FileFormat));
             FileFormatList[SelectedFileFormatIndex].IsSelected = true;
             RuleNumber = setting.ID;
             // These setters fire the base subjects. UpdateWarningIcon returns early while

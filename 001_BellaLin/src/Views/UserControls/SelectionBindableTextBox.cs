@@ -127,12 +127,12 @@ namespace BellaLin.Views.UserControls
 
         public static bool GetIsFocused(DependencyObject obj)
         {
-            return (bool)obj.GetValue(IsFocusedProperty);
+            return (bool)obj.GetValue(FocusedProperty);
         }
 
         public static void SetIsFocused(DependencyObject obj, bool value)
         {
-            obj.SetValue(IsFocusedProperty, value);
+            obj.SetValue(FocusedProperty, value);
         }
 
         /// <summary>
