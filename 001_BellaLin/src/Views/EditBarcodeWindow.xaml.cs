@@ -9,7 +9,7 @@ namespace BellaLin.Views
     /// <summary>
     /// EditBarcodeWindow.xaml 的交互逻辑
     /// </summary>
-    public partial class EditBarcodeWindow
+    public partial class EditBarcodeWindow : Window
     {
         public EditBarcodeWindow()
         {
