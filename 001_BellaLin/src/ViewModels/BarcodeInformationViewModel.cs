@@ -83,12 +83,12 @@ namespace BellaLin.ViewModels
         /// <summary>
         /// 例: 左から3文字目から5文字は "[BARCODE L(3,5)]"、文字数を省くと末尾まで "[BARCODE L(3)]" です。
         /// </summary>
-        public static string GetCommand(bool fromLeft, string start, string count)
+        private static string GetCommand(bool fromLeft, string start, string count)
         {
             return $"[BARCODE {(fromLeft ? "L" : "R")}({start}{(count == string.Empty ? string.Empty : "," + count)})]";
         }
 
-        public static bool IsPositiveNumber(string text)
+        private static bool IsPositiveNumber(string text)
         {
             return int.TryParse(text?.Trim(), out var number) && number >= 1;
         }
