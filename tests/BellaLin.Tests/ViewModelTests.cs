@@ -46,6 +46,18 @@ namespace BellaLin.Tests
         }
 
         [Fact]
+        public void InsertMacroOffersAMacroToInsertFromTheStart()
+        {
+            Assert.True(new InsertMacroViewModel("scan", true, false, true, null, "").InsertCommand.CanExecute(null));
+        }
+
+        [Fact]
+        public void InsertMacroCounterIsTheTokenTheSettingsUse()
+        {
+            Assert.Equal("scan000.pdf", new InsertMacroViewModel("scan[COUNTER]", false, false, true, null, "").SampleFileName);
+        }
+
+        [Fact]
         public void BarcodeDialogKeepsIdAreaAndPictureAndChecksItsInput()
         {
             var setting = Barcode("Invoice");

@@ -71,6 +71,7 @@ namespace BellaLin.ViewModels
                 MacroList.Add(Resources.Macro_ComBoxItem_InfoAll);
                 MacroList.Add(Resources.Macro_ComBoxItem_InfoPart);
             }
+            SelectedMacro = MacroList[0];
             InsertCommand = new DelegateCommand(o => InsertMacro(o as Window), () => SelectedMacro != null);
         }
 
@@ -238,7 +239,7 @@ namespace BellaLin.ViewModels
                 return false;
             }
             var prefix = Marco == string.Empty ? FolderPath : $"{FolderPath}\\";
-            if (sample.Substring(Math.Min(prefix.Length, sample.Length)).IndexOfAny(new[] { '/', ':', '*', '?', '"', '<', '>', '|' }) >= 0 || CountCounterMacro() > 1)
+            if (sample.Substring(Math.Min(prefix.Length, sample.Length)).IndexOfAny(new[] { '\\', '/', ':', '*', '?', '"', '<', '>', '|' }) >= 0 || CountCounterMacro() > 1)
             {
                 MessageBoxUtil.WarningInvalidFileName(window);
                 return false;
