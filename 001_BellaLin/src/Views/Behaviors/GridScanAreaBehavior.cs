@@ -22,7 +22,7 @@ namespace BellaLin.Views.Behaviors {
             DependencyProperty.Register(nameof(ScanBottom), typeof(double), typeof(GridScanAreaBehavior));
 
         public static readonly DependencyProperty IsResetProperty =
-            DependencyProperty.Register(nameof(IsReset), typeof(bool), typeof(GridScanAreaBehavior));
+            DependencyProperty.Register(nameof(IsReset), typeof(bool), typeof(GridScanAreaBehavior), new PropertyMetadata(false, OnIsResetChanged));
 
         public static readonly DependencyProperty IsLoadProperty =
             DependencyProperty.Register(nameof(IsLoad), typeof(bool), typeof(GridScanAreaBehavior));
@@ -155,6 +155,16 @@ namespace BellaLin.Views.Behaviors {
             Canvas.SetLeft(ScanArea, PreLeft);
             Canvas.SetTop(ScanArea, PreTop);
             LabelPositionSet(IsScanLeft, IsScanTop, IsScanRight, IsScanBottom);
+        }
+        /// <summary>
+        /// A reset raised after the area was loaded redraws it at once from the bound sides.
+        /// </summary>
+        private static void OnIsResetChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
+            var behavior = (GridScanAreaBehavior) d;
+            if (behavior.IsReset && behavior.scanareaViewModel != null) {
+                behavior.Reset();
+                behavior.IsReset = false;
+            }
         }
         private void UpdateArea(Canvas canvas, Image image) {
             try {
