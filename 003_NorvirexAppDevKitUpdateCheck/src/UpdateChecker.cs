@@ -177,7 +177,7 @@ namespace Norvirex.AppDevKit.UpdateCheck
             var InformationList = (firmwareInformationList == null ? null : RequestInfoHelperForUpdateTool.ToFirmwareInformationWithOrderNumber(firmwareInformationList)) ?? new List<Communication.XML.Common.FirmwareInformationWithOrderNumber>();
             var applicationInformationListWithOrderNumber = (applicationInformationList == null ? null : RequestInfoHelperForUpdateTool.ToApplicationInformationWithOrderNumber(applicationInformationList)) ?? new List<Communication.XML.Common.ApplicationsInformationWithOrderNumber>();
 
-            var requestInfo = new RequestInfoForUpdateToolCreater().CreateRequestInfo(InformationList, applicationInformationListWithOrderNumber, osEnviroment, InspectMode.Off);
+            var requestInfo = new RequestInfoForUpdateToolCreater().CreateRequestInfo(InformationList, applicationInformationListWithOrderNumber, osEnviroment, mode);
 
             // Exactly one request is sent for all firmware and applications together. This differs
             // from the per-item requests of the other overloads.

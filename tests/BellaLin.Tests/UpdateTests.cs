@@ -8,6 +8,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using BellaLin.Model;
 using Norvirex.AppDevKit.UpdateCheck;
+using Norvirex.AppDevKit.UpdateCheck.ETC.Log;
 using Norvirex.AppDevKit.UpdateCheck.Models;
 using Norvirex.AppDevKit.UpdateCheck.Models.Applications;
 using Norvirex.AppDevKit.UpdateCheck.Models.Devices;
@@ -125,11 +126,25 @@ namespace BellaLin.Tests
             var firmware = new FirmwareInformation("MODEL", "SERIAL", new FirmwareVersion("MAIN", UpdateServerFixture.LatestFirmware));
             var application = new ApplicationsInformation("BCUV2", "NotUsed", "0409", new ApplicationVersion("BarcodeUtility", "1.0"), new ApplicationVersion("Other", "1.0"));
 
-            var result = await new UpdateChecker().CheckUpdatesForUpdateToolAsnyc(new[] { firmware }, new[] { application }, WebRequest.DefaultWebProxy);
+            var log = new RequestLog();
+
+            var result = await new UpdateChecker(log).CheckUpdatesForUpdateToolAsnyc(new[] { firmware }, new[] { application }, WebRequest.DefaultWebProxy, InspectMode.DEBUG);
+
+            Assert.Contains("<Inspect>true</Inspect>", log.Request);
 
             Assert.Equal(UpdateCheckResultType.Latest, Assert.Single(Assert.Single(result.FirmwareUpdateInformations).UpdateCheckResults).Value.Result);
             var applications = Assert.Single(result.ApplicationsUpdateInformations).UpdateCheckResults;
             Assert.Equal(new[] { UpdateCheckResultType.Newer, UpdateCheckResultType.Latest }, applications.Select(a => a.Value.Result).ToArray());
+        }
+
+        private class RequestLog : ILogger
+        {
+            public string Request;
+
+            public void WriteXML(string xml, string label)
+            {
+                if (label == "Request") Request = xml;
+            }
         }
 
         [Fact]
