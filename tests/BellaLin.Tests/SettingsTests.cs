@@ -89,6 +89,7 @@ namespace BellaLin.Tests
             var setting = ExportImportUtil.LoadAppSetting(InstallFolder.Data("SettingV1.xml"));
             var exported = setting.DeepCopy();
             var path = Path.Combine(InstallFolder.Path, "export", "backup.xml");
+            Assert.False(ExportImportUtil.SaveAppSetting(setting, 0, path, isExport: true, validate: false));
             Directory.CreateDirectory(Path.GetDirectoryName(path));
 
             Assert.True(ExportImportUtil.SaveAppSetting(setting, 0, path, isExport: true, validate: false));

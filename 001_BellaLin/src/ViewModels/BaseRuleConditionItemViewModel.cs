@@ -255,8 +255,8 @@ namespace BellaLin.ViewModels
             UpdateBarcodeObservable.Subscribe(x =>
             {
                 // Captured before the list changes, since removals shift indices. From here the
-                // selection is followed by Id.
-                var selectedItemId = UsedBarcodeList[SelectedIndex].Id;
+                // selection is followed by Id; no selection (-1) counts as "None".
+                var selectedItemId = UsedBarcodeList[Math.Max(0, SelectedIndex)].Id;
                 UsedBarcodeList.Skip(1).Take(UsedBarcodeList.Count - 2)
                     .Where(n => x.All(m => n.Id != m.Id)).ToList().ForEach(b =>
                     {
@@ -335,11 +335,12 @@ namespace BellaLin.ViewModels
         {
             // This runs later on the UI dispatcher at Normal priority. With no Application it uses
             // the calling thread's dispatcher, which runs it only while that thread pumps
-            // messages. It skips when the index is already selected, so repeated calls raise no
-            // notification. The index must still lie within UsedBarcodeList when the action runs.
+            // messages. It skips when the index is already selected with the same entry, so
+            // repeated calls raise no notification, while an entry replaced in place is selected
+            // again. The index must still lie within UsedBarcodeList when the action runs.
             var action = new Action(() =>
             {
-                if (SelectedIndex == index) return;
+                if (SelectedIndex == index && SelectedItem == UsedBarcodeList[index]) return;
                 SelectedIndex = index;
 
                 UsedBarcodeList[index].IsSelected = true;

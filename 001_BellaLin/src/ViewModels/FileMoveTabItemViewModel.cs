@@ -3,6 +3,7 @@ using BellaLin.Models.V2;
 using Reactive.Bindings;
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Windows;
@@ -47,12 +48,14 @@ namespace BellaLin.ViewModels
             this._getFileChangeViewModel()
                 .RuleConditionList
                 .ToCollectionChanged()
-                .Subscribe(_ =>
+                .Subscribe(x =>
                 {
                     this.UpdateWarningIcon();
-                    // Re-subscribes every existing row on each list change, so earlier rows gain
-                    // another subscription and their handler runs once per change seen so far.
-                    this.WatchFileChangeRules(this._getFileChangeViewModel().RuleConditionList);
+                    // Only an added row is subscribed, so each row keeps a single subscription.
+                    if (x.Action == NotifyCollectionChangedAction.Add)
+                    {
+                        this.WatchFileChangeRules(x.Values);
+                    }
                 });
 
             // IsEnable is set before the rows load, so any warning update triggered during loading
@@ -177,7 +180,8 @@ namespace BellaLin.ViewModels
                     var warningMsg = Properties.Resources.AddRuleW_ButtonIcon_SubTitle;
 
                     // どれか一つでも条件を満たしていない形式の場合
-                    if (this._getFileChangeViewModel().RuleConditionList.OfType<FileChangeConditionItemViewModel>().Any(r =>
+                    // Count, not Any, so that every row is checked and marked.
+                    if (this._getFileChangeViewModel().RuleConditionList.OfType<FileChangeConditionItemViewModel>().Count(r =>
                     {
                         var b = false;
                         // PDF出力以外になっている場合
@@ -197,7 +201,7 @@ namespace BellaLin.ViewModels
                         }
 
                         return b;
-                    }))
+                    }) > 0)
                     {
                         warningMsg += Environment.NewLine + "- " + Properties.Resources.AddRuleW_Save_TextBlock_AppendWriteMode;
                         this.WarningIconVisibility = Visibility.Visible;

@@ -77,12 +77,14 @@ namespace BellaLin.ViewModels
                     keyName = @"SOFTWARE\Examplesoft\" + "BellaLin";
                 }
 
-                Microsoft.Win32.RegistryKey rkIns = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(keyName);
-                if (rkIns != null)
+                using (Microsoft.Win32.RegistryKey rkIns = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(keyName))
                 {
-                    if (rkIns.GetValueNames().Contains("Version"))
+                    if (rkIns != null)
                     {
-                        return rkIns.GetValue("Version").ToString();
+                        if (rkIns.GetValueNames().Contains("Version"))
+                        {
+                            return rkIns.GetValue("Version").ToString();
+                        }
                     }
                 }
 

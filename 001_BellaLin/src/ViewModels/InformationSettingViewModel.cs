@@ -80,6 +80,7 @@ namespace BellaLin.ViewModels
             }
             catch
             {
+                MessageBoxUtil.WarningInvalidFolder(null);
             }
         }
 
@@ -133,7 +134,7 @@ namespace BellaLin.ViewModels
             {
                 Thread.Sleep(1000);
                 var result = await new UpdateCheckService().CheckUpdate(isInspectMode: false, cancelllationToken: cancelTokenSource.Token);
-                updateCheckWindow.Dispatcher.Invoke((Action)updateCheckWindow.Close);
+                updateCheckWindow.Dispatcher.BeginInvoke((Action)updateCheckWindow.Close);
                 return result;
             });
 
@@ -176,7 +177,7 @@ namespace BellaLin.ViewModels
             var task = Task.Run(() =>
             {
                 var result = new DownloadService().DownloadFile(uri, filePath, downloadWindowVM.ProgressChangedCallBack, cancelTokenSource.Token);
-                downloadWindow.Dispatcher.Invoke((Action)downloadWindow.Close);
+                downloadWindow.Dispatcher.BeginInvoke((Action)downloadWindow.Close);
                 return result;
             });
 
@@ -214,15 +215,15 @@ namespace BellaLin.ViewModels
                     if (keyValueLines[0].Split('=').ToArray().Length < 2)
                         return System.IO.Path.Combine(sBasePath, "userlog");
 
-                    if (Directory.Exists(keyValueLines[0].Split('=').ToArray()[1]))
+                    if (Directory.Exists(keyValueLines[0].Split(new[] { '=' }, 2)[1]))
                     {
-                        if (keyValueLines[0].Split('=').ToArray()[1] == System.IO.Path.Combine(sBasePath, "DebugLog"))
+                        if (keyValueLines[0].Split(new[] { '=' }, 2)[1] == System.IO.Path.Combine(sBasePath, "DebugLog"))
                         {
                             return System.IO.Path.Combine(sBasePath, "userlog");
                         }
                         else
                         {
-                            return keyValueLines[0].Split('=').ToArray()[1];
+                            return keyValueLines[0].Split(new[] { '=' }, 2)[1];
                         }
                     }
                     else

@@ -159,8 +159,9 @@ namespace BellaLin.ViewModels
                             else
                             {
                                 // Saves without the folder-existence check, so missing folders
-                                // never block closing after Save was chosen.
-                                SaveSettingWithOutCheck();
+                                // never block closing after Save was chosen; a failed write
+                                // cancels the close so the changes are kept.
+                                e.Cancel = !SaveSettingWithOutCheck();
                             }
                         }
                     }
@@ -173,7 +174,8 @@ namespace BellaLin.ViewModels
         void ChangeFolder(object parameter)
         {
             var window = parameter as Window;
-            if (window != null)
+            // With no folder selected there is nothing to change.
+            if (window != null && SelectedFolderIndex.Value != -1)
             {
                 var folder = FileSystemDialogUtil.PersonalFolderDialog(SelectedFolderIndex.Value == -1 ? string.Empty : HotFolderList[SelectedFolderIndex.Value].FolderPath.Value, window);
                 // An empty result is treated as a cancelled dialog.
@@ -193,7 +195,6 @@ namespace BellaLin.ViewModels
                     MessageBoxUtil.WarningRepetitionTargetFolder((MainWindow)parameter);
                     return;
                 }
-                // Requires a selection; with SelectedFolderIndex at -1 this indexing throws.
                 HotFolderList[SelectedFolderIndex.Value].FolderPath.Value = folder;
             }
         }
@@ -266,12 +267,14 @@ namespace BellaLin.ViewModels
             }
         }
 
-        void SaveSettingWithOutCheck()
+        bool SaveSettingWithOutCheck()
         {
             if (ExportImportUtil.SaveAppSetting(_currentSetting, SelectedFolderIndex.Value, validate: false))
             {
                 _appSetting = _currentSetting;
+                return true;
             }
+            return false;
         }
         AppSetting LoadSetting()
         {

@@ -146,6 +146,8 @@ namespace BellaLin.ViewModels
                             PreviousPageIsEnabled.Value = false;
                         }
                     }
+                    // The page is held in memory by now, so its temp file is removed.
+                    File.Delete(_decodeFile);
                 }));
             }
             GC.Collect();

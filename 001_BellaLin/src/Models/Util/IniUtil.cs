@@ -87,13 +87,13 @@ namespace BellaLin.Models.Util
         {
             try
             {
-                // The install path is the first line of bcuinfo.inf, and an empty file gives null
-                // rather than the default.
+                // The install path is the first line of bcuinfo.inf; an empty file gives the
+                // default.
                 using (var reader =
                     new StreamReader(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath) + "\\" +
                                      installPathFileName))
                 {
-                    return reader.ReadLine();
+                    return reader.ReadLine() ?? defaultInstallPath;
                 }
             }
             catch (Exception)

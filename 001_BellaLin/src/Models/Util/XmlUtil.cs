@@ -51,11 +51,11 @@ namespace BellaLin.Models.Util
             }
             catch (IOException ex)
             {
-                // Each IOException shows its message and then retries with the same arguments; the
-                // retry repeats with no limit for as long as the IO error persists.
+                // An IOException, such as a missing folder or a locked file, shows its message and
+                // fails the save.
                 MessageBox.Show(ex.Message);
 
-                return XmlSerialize<T>(obj, filePath, serializeMode);
+                success = false;
             }
 
             return success;

@@ -8,10 +8,12 @@ namespace BellaLin.Views.Behaviors {
         protected override void OnAttached() {
             base.OnAttached();
             AssociatedObject.Loaded += AssociatedObject_Loaded;
+            AssociatedObject.Unloaded += AssociatedObject_Unloaded;
             AssociatedObject.SizeChanged += AssociatedObject_SizeChanged;
         }
         protected override void OnDetaching() {
             AssociatedObject.Loaded -= AssociatedObject_Loaded;
+            AssociatedObject.Unloaded -= AssociatedObject_Unloaded;
             AssociatedObject.SizeChanged -= AssociatedObject_SizeChanged;
             base.OnDetaching();
         }
@@ -21,10 +23,16 @@ namespace BellaLin.Views.Behaviors {
         private void AssociatedObject_Loaded(object sender, RoutedEventArgs e) {
             ChangeColumnWidth();
             // Width changes on columns raise no DataGrid event, so each column is watched so that
-            // resizing one column refits the last.
+            // resizing one column refits the last. The watch ends when the grid unloads.
             DependencyPropertyDescriptor dependencyPropertyDescriptor = DependencyPropertyDescriptor.FromProperty(DataGridColumn.WidthProperty, typeof(DataGridColumn));
             foreach (DataGridColumn column in AssociatedObject.Columns) {
                 dependencyPropertyDescriptor.AddValueChanged(column, ColumnWidth_Changed);
+            }
+        }
+        private void AssociatedObject_Unloaded(object sender, RoutedEventArgs e) {
+            DependencyPropertyDescriptor dependencyPropertyDescriptor = DependencyPropertyDescriptor.FromProperty(DataGridColumn.WidthProperty, typeof(DataGridColumn));
+            foreach (DataGridColumn column in AssociatedObject.Columns) {
+                dependencyPropertyDescriptor.RemoveValueChanged(column, ColumnWidth_Changed);
             }
         }
         private void ColumnWidth_Changed(object sender, EventArgs e) {

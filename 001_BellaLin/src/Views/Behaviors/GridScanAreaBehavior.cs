@@ -133,6 +133,7 @@ namespace BellaLin.Views.Behaviors {
             AssociatedObject.MouseUp -= Canvas_OnMouseUp;
             AssociatedObject.MouseLeave -= Canvas_OnMouseLeave;
             AssociatedObject.SizeChanged -= Canvas_SizeChanged;
+            if (image != null) image.SizeChanged -= Image_SizeChanged;
         }
 
         /// <summary>
@@ -278,8 +279,8 @@ namespace BellaLin.Views.Behaviors {
             foreach (var obj in grid.Children) {
                 if (obj is Image) {
                     image = obj as Image;
-                    // This handler is added again on every canvas resize, so image size changes
-                    // can end up calling UpdateArea several times.
+                    // Removed before it is added, so each canvas resize leaves one handler.
+                    image.SizeChanged -= Image_SizeChanged;
                     image.SizeChanged += Image_SizeChanged;
                     // Before layout the image sizes are 0, and the zoom ratios would divide by
                     // zero.
@@ -384,8 +385,7 @@ namespace BellaLin.Views.Behaviors {
                             // Height grows by x or y.
                             x = 0 - x;
                             y = 0 - y;
-                            // Clamps at the canvas edge. The later branch can still move the area
-                            // by the full step if the minimum size allows it.
+                            // Clamps at the canvas edge: a step that would pass it is dropped.
                             if (xPos - x <= 0) {
                                 x = 0;
                                 Canvas.SetLeft(ScanArea, 0);
@@ -393,6 +393,7 @@ namespace BellaLin.Views.Behaviors {
                                 Coordinate_Left = 0;
                             }
                             if (yPos - y <= 0) {
+                                y = 0;
                                 Canvas.SetTop(ScanArea, 0);
                                 PreTop = 0;
                                 Coordinate_Top = 0;
@@ -461,6 +462,7 @@ namespace BellaLin.Views.Behaviors {
                             x = 0;
                             y = 0 - y;
                             if (yPos - y <= 0) {
+                                y = 0;
                                 Canvas.SetTop(ScanArea, 0);
                                 PreTop = 0;
                                 Coordinate_Top = 0;
@@ -486,6 +488,12 @@ namespace BellaLin.Views.Behaviors {
                         if (selected.VerticalAlignment == VerticalAlignment.Top) {
                             AssociatedObject.Cursor = Cursors.SizeNESW;
                             y = 0 - y;
+                            if (yPos - y <= 0) {
+                                y = 0;
+                                Canvas.SetTop(ScanArea, 0);
+                                PreTop = 0;
+                                Coordinate_Top = 0;
+                            }
                             if (x > 0 && xPos + x + ScanArea.Width >= AssociatedObject.ActualWidth + 0.5) {
                                 x = 0;
                             }
@@ -545,10 +553,11 @@ namespace BellaLin.Views.Behaviors {
                             Coordinate_Bottom = Coordinate_Bottom - (y * FirstHeightZoom);
                             LabelPositionSet(Coordinate_Left, Coordinate_Top, Coordinate_Right, Coordinate_Bottom);
                         } else {
-                            // An upward or leftward move that passes the edge snaps the area to 0
-                            // but sets only Top or Left to 0, so the stored span changes.
+                            // An upward or leftward move that passes the edge snaps the area to 0,
+                            // and the far side moves with it, so the stored span stays.
                             Canvas.SetTop(ScanArea, 0);
                             PreTop = 0;
+                            Coordinate_Bottom = Coordinate_Bottom - Coordinate_Top;
                             Coordinate_Top = 0;
                             LabelPositionSet(Coordinate_Left, Coordinate_Top, Coordinate_Right, Coordinate_Bottom);
                         }
@@ -572,6 +581,7 @@ namespace BellaLin.Views.Behaviors {
                         } else {
                             Canvas.SetLeft(ScanArea, 0);
                             PreLeft = 0;
+                            Coordinate_Right = Coordinate_Right - Coordinate_Left;
                             Coordinate_Left = 0;
                             LabelPositionSet(Coordinate_Left, Coordinate_Top, Coordinate_Right, Coordinate_Bottom);
                         }

@@ -37,9 +37,9 @@ namespace BellaLin.Views.Behaviors {
 
         private void AssociatedObject_TextChanged(object sender, TextChangedEventArgs e) {
             TextBox Tbox = (TextBox)sender;
-            // TryParse still accepts "-5" and " 7", so a minus sign or spaces can remain, and
-            // digits past int range are stripped to empty.
-            if (!int.TryParse(Tbox.Text, out int resultNumber)) {
+            // With no number styles TryParse refuses a sign or spaces, so they are stripped; digits
+            // past int range are kept.
+            if (!int.TryParse(Tbox.Text, System.Globalization.NumberStyles.None, null, out int resultNumber)) {
                 Tbox.Text = Regex.Replace(Tbox.Text, "[^0-9]", "");
                 Tbox.SelectionStart = Tbox.Text.Length;    // 光标定位到文本框文本最后
 

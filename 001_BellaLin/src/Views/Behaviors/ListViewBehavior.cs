@@ -32,12 +32,14 @@ namespace BellaLin.Views.Behaviors
         {
             base.OnAttached();
             AssociatedObject.Loaded += ListViewRule_Loaded;
+            AssociatedObject.Unloaded += ListViewRule_Unloaded;
             AssociatedObject.SelectionChanged += ListViewRule_SelectionChanged;
         }
 
         protected override void OnDetaching()
         {
             AssociatedObject.Loaded -= ListViewRule_Loaded;
+            AssociatedObject.Unloaded -= ListViewRule_Unloaded;
             AssociatedObject.SelectionChanged -= ListViewRule_SelectionChanged;
             base.OnDetaching();
         }
@@ -61,10 +63,16 @@ namespace BellaLin.Views.Behaviors
         private void ListViewRule_Loaded(object sender, RoutedEventArgs e)
         {
             // Height changes are watched through the property descriptor because ActualHeight
-            // raises no event; this handler is added on every Loaded and never removed.
+            // raises no event; this handler is added on every Loaded and removed on Unloaded.
             var dpd = DependencyPropertyDescriptor.FromProperty(FrameworkElement.ActualHeightProperty, typeof(ListBox));
             dpd.AddValueChanged(AssociatedObject, ScrollToEnd);
             ScrollToEnd_Load();
+        }
+
+        private void ListViewRule_Unloaded(object sender, RoutedEventArgs e)
+        {
+            var dpd = DependencyPropertyDescriptor.FromProperty(FrameworkElement.ActualHeightProperty, typeof(ListBox));
+            dpd.RemoveValueChanged(AssociatedObject, ScrollToEnd);
         }
 
         private void ScrollToEnd(object sender, EventArgs e)

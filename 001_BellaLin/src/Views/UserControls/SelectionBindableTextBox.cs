@@ -289,10 +289,13 @@ namespace BellaLin.Views.UserControls
             var textBox = (TextBox)sender;
             if (textBox != null)
             {
-                // Hooks Closing once per load; each further Loaded adds another handler.
+                // Hooks Closing once; a further Loaded replaces the handler rather than adding one.
                 var parentWindow = Window.GetWindow(textBox);
                 if (parentWindow != null)
+                {
+                    parentWindow.Closing -= UserWindow_Closing;
                     parentWindow.Closing += UserWindow_Closing;
+                }
 
                 textBox.Focus();
                 // Puts the caret after the last character.
