@@ -59,7 +59,7 @@ namespace BellaLin.Model
         /// becomes "0411".
         /// </summary>
         public async Task<UpdateCheckInformation> CheckUpdate(bool isInspectMode,
-            CancellationToken cancelllationToken)
+            CancellationToken cancellationToken)
         {
             var languageCode = CultureInfo.CurrentCulture.LCID.ToString("x4");
             var version = new RegistryService().GetBarcodeUtilityVersion();
@@ -69,11 +69,11 @@ namespace BellaLin.Model
                 languageCode,
                 new ApplicationVersion(applicationID, version));
 
-            return await CheckUpdate(info, isInspectMode, cancelllationToken);
+            return await CheckUpdate(info, isInspectMode, cancellationToken);
         }
 
         public async Task<UpdateCheckInformation> CheckUpdate(ApplicationsInformation applicationInformation,
-            bool isInspectMode, CancellationToken cancelllationToken)
+            bool isInspectMode, CancellationToken cancellationToken)
         {
 
             // Inspect mode checks against the debug channel instead of release.
@@ -84,7 +84,7 @@ namespace BellaLin.Model
             {
                 // アップデート確認を行う
                 var updateInfo = await updateChecker.CheckUpdatesForUpdateFileAsnyc(applicationInformation,
-                    inspectMode, cancelllationToken);
+                    inspectMode, cancellationToken);
 
                 // Only the first result is used; an empty result list counts as Failed.
                 if (updateInfo.UpdateCheckResults.Count > 0)

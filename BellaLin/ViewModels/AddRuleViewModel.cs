@@ -69,8 +69,8 @@ namespace BellaLin.ViewModels
                     SeparationRule.UpdateWarningIcon();
                     FileMoveRule.UpdateWarningIcon();
                     var info = string.Join(Environment.NewLine, new BaseRuleTabItemViewModel[] { SeparationRule, FileChangeRule, FileMoveRule }
-                        .Where(t => t.WarningIconVisibility == Visibility.Visible && !string.IsNullOrEmpty(t.WaringIconToolTip))
-                        .Select(t => t.WaringIconToolTip));
+                        .Where(t => t.WarningIconVisibility == Visibility.Visible && !string.IsNullOrEmpty(t.WarningIconToolTip))
+                        .Select(t => t.WarningIconToolTip));
                     if (info != string.Empty && MessageBoxUtil.NotSpecifyBarcode(null, info) != MessageResult.Yes)
                     {
                         return;

@@ -84,7 +84,7 @@ namespace BellaLin.ViewModels
         {
             return new AppSetting
             {
-                Version = "V2",
+                Version = ExportImportUtil.Version,
                 CommonSetting = new CommonSettings
                 {
                     OutputBarcodeInformation = this.ManagementSetting.Value.OutputBarcodeInformation.Value,
@@ -118,13 +118,13 @@ namespace BellaLin.ViewModels
         /// <param name="userlogSetting">ログファイルパス</param>
         private void SaveLogPath(string userlogSetting)
         {
-            string sRec = "";
+            string logSetting = "";
 
             if (File.Exists(userlogSetting))
             {
                 string[] arrLogSetting = File.ReadAllLines(userlogSetting);
                 StringBuilder sb = new StringBuilder();
-                if (arrLogSetting.Any(x => !string.IsNullOrEmpty(x.ToString())))
+                if (arrLogSetting.Any(x => !string.IsNullOrEmpty(x)))
                 {
                     bool bCheck = false;
                     for (int i = 0; i <= arrLogSetting.Count() - 1; i++)
@@ -134,29 +134,29 @@ namespace BellaLin.ViewModels
                             bCheck = true;
                             arrLogSetting[i] = "path=" + this.Information.Value.FolderPath.Value;
                         }
-                        sb.Append(arrLogSetting[i].ToString() + Environment.NewLine);
+                        sb.Append(arrLogSetting[i] + Environment.NewLine);
                     }
                     if (!bCheck)
                     {
                         sb.Append("path=" + this.Information.Value.FolderPath.Value + Environment.NewLine);
                     }
-                    sRec = sb.ToString().Trim();
+                    logSetting = sb.ToString().Trim();
                 }
                 else
                 {
-                    sRec = "path=" + this.Information.Value.FolderPath.Value + Environment.NewLine + "filename=userlog.csv" + Environment.NewLine + "maxsize=2";
+                    logSetting = "path=" + this.Information.Value.FolderPath.Value + Environment.NewLine + "filename=userlog.csv" + Environment.NewLine + "maxsize=2";
                 }
             }
             else
             {
-                sRec = "path=" + this.Information.Value.FolderPath.Value + Environment.NewLine + "filename=userlog.csv" + Environment.NewLine + "maxsize=2";
+                logSetting = "path=" + this.Information.Value.FolderPath.Value + Environment.NewLine + "filename=userlog.csv" + Environment.NewLine + "maxsize=2";
             }
 
 
             using (FileStream fs = new FileStream(userlogSetting, FileMode.Create, FileAccess.Write))
             {
                 StreamWriter sw = new StreamWriter(fs, Encoding.UTF8);
-                sw.WriteLine($"{sRec}");
+                sw.WriteLine(logSetting);
                 sw.Flush();
                 sw.Close();
             }

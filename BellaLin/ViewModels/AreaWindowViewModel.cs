@@ -61,7 +61,7 @@ namespace BellaLin.ViewModels
 
         public bool EnableSet => ImageSource != null;
 
-        public double RotateBraground { get; } = 0;
+        public double RotateBackground { get; } = 0;
 
         public double ScaleInfomation { get; } = 1;
 

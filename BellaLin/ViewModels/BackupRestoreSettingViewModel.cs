@@ -46,13 +46,13 @@ namespace BellaLin.ViewModels
         {
             if (MessageBoxUtil.Export(window))
             {
-                string loadFilePath = FileSystemDialogUtil.FileSaveDialog(string.Empty, window, Resources.MsgBox_ExportSetting_Title, "Setting");
-                if (string.IsNullOrEmpty(loadFilePath))
+                string saveFilePath = FileSystemDialogUtil.FileSaveDialog(string.Empty, window, Resources.MsgBox_ExportSetting_Title, "Setting");
+                if (string.IsNullOrEmpty(saveFilePath))
                     return;
                 try
                 {
-                    if (!Directory.Exists(Path.GetDirectoryName(loadFilePath))
-                        || !ExportImportUtil.SaveAppSetting(_getApplicationSettingAction(), _selectedIndex, loadFilePath, isExport: true))
+                    if (!Directory.Exists(Path.GetDirectoryName(saveFilePath))
+                        || !ExportImportUtil.SaveAppSetting(_getApplicationSettingAction(), _selectedIndex, saveFilePath, isExport: true))
                     {
                         MessageBoxUtil.Export_OutputPathInvailed(window);
                     }
@@ -61,7 +61,6 @@ namespace BellaLin.ViewModels
                 }
                 catch (PathTooLongException ex)
                 {
-                    var title = Resources.MainW_HeadTitle;
                     MessageBoxUtil.ShowMessage(ex.Message, MessageButton.Close, IconImage.Warning, window);
                 }
                 catch
@@ -79,16 +78,16 @@ namespace BellaLin.ViewModels
 
             if (File.Exists(loadFilePath))
             {
-                AppSetting sRec = ExportImportUtil.LoadAppSetting(loadFilePath);
+                AppSetting importedSetting = ExportImportUtil.LoadAppSetting(loadFilePath);
 
-                if (sRec == null)
+                if (importedSetting == null)
                 {
                     MessageBoxUtil.Import_FileInvalid(parameter as Window);
                     return;
                 }
                 if (MessageBoxUtil.Import())
                 {
-                    _setApplicationSettingAction(sRec);
+                    _setApplicationSettingAction(importedSetting);
                 }
                 else
                     ImportApplicationSetting(parameter);

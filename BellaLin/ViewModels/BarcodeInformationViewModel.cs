@@ -37,9 +37,9 @@ namespace BellaLin.ViewModels
         /// </summary>
         public bool IsCheckBoxFromFirstChecked { get; set; }
 
-        public string BarcodeFistStart { get; set; } = "1";
+        public string BarcodeFirstStart { get; set; } = "1";
 
-        public string BarcodeFistCount { get; set; } = string.Empty;
+        public string BarcodeFirstCount { get; set; } = string.Empty;
 
         public string BarcodeRightStart { get; set; } = "1";
 
@@ -56,17 +56,17 @@ namespace BellaLin.ViewModels
         {
             switch (key)
             {
-                case "TextBoxBarcodeFistStartLostFocus":
+                case "TextBoxBarcodeFirstStartLostFocus":
                 case "TextBoxBarcodeRightStartLostFocus":
-                    IsValidStart(IsRadioButtonLeftSpecifyChecked ? BarcodeFistStart : BarcodeRightStart);
+                    IsValidStart(IsRadioButtonLeftSpecifyChecked ? BarcodeFirstStart : BarcodeRightStart);
                     break;
-                case "TextBoxBarcodeFistCountLostFocus":
+                case "TextBoxBarcodeFirstCountLostFocus":
                 case "TextBoxBarcodeRightCountLostFocus":
-                    IsValidCount(IsRadioButtonLeftSpecifyChecked ? BarcodeFistCount : BarcodeRightCount);
+                    IsValidCount(IsRadioButtonLeftSpecifyChecked ? BarcodeFirstCount : BarcodeRightCount);
                     break;
                 case "ButtonInsertPressed":
-                    var start = IsRadioButtonLeftSpecifyChecked ? BarcodeFistStart : BarcodeRightStart;
-                    var count = IsRadioButtonLeftSpecifyChecked ? BarcodeFistCount : BarcodeRightCount;
+                    var start = IsRadioButtonLeftSpecifyChecked ? BarcodeFirstStart : BarcodeRightStart;
+                    var count = IsRadioButtonLeftSpecifyChecked ? BarcodeFirstCount : BarcodeRightCount;
                     if (!IsValidStart(start) || !IsValidCount(count))
                     {
                         return;

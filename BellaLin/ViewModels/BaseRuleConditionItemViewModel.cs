@@ -33,10 +33,10 @@ namespace BellaLin.ViewModels
         private int _oldSelectedIndex;
 
         /// <summary>
-        /// Read once per instance from IniUtil.conditionEnbale. Only the exact value "yes" shows
+        /// Read once per instance from IniUtil.conditionEnable. Only the exact value "yes" shows
         /// the enable control.
         /// </summary>
-        public Visibility EnableVisibility { get; } = IniUtil.conditionEnbale == "yes" ? Visibility.Visible : Visibility.Collapsed;
+        public Visibility EnableVisibility { get; } = IniUtil.conditionEnable == "yes" ? Visibility.Visible : Visibility.Collapsed;
 
         public int RuleNumber
         {
@@ -151,14 +151,14 @@ namespace BellaLin.ViewModels
             }
         }
 
-        private Visibility _macoIconVisibility = Visibility.Collapsed;
-        public Visibility MacoIconVisibility
+        private Visibility _macroIconVisibility = Visibility.Collapsed;
+        public Visibility MacroIconVisibility
         {
-            get => _macoIconVisibility;
+            get => _macroIconVisibility;
             set
             {
-                _macoIconVisibility = value;
-                OnPropertyChanged(nameof(MacoIconVisibility));
+                _macroIconVisibility = value;
+                OnPropertyChanged(nameof(MacroIconVisibility));
             }
         }
 
@@ -189,7 +189,7 @@ namespace BellaLin.ViewModels
         }
 
         private IObservable<List<EditBarcodeViewModel>> UpdateBarcodeObservable { get; }
-        private IObservable<bool> WaningObservable { get; }
+        private IObservable<bool> WarningObservable { get; }
 
         public event PropertyChangedEventHandler PropertyChanged;
         public void OnPropertyChanged(string propertyName)
@@ -221,7 +221,7 @@ namespace BellaLin.ViewModels
             var addBarcodeItem = new EditBarcodeViewModel()
             {
                 Name = Resources.AddRuleW_Split_ComboxItem_Add,
-                CanClick = barcodeList.Count < 50
+                CanClick = barcodeList.Count < GeneralTabItemViewModel.MaxBarcodeCount
             };
             addBarcodeItem.Command = new DelegateCommand(o =>
             {
@@ -289,7 +289,7 @@ namespace BellaLin.ViewModels
                 {
                     SetSelectedItem(0);
                 }
-                addBarcodeItem.CanClick = x.Count < 50;
+                addBarcodeItem.CanClick = x.Count < GeneralTabItemViewModel.MaxBarcodeCount;
             });
 
             SpecifiedUsedBarcodeSubject.Subscribe(x =>

@@ -50,14 +50,14 @@ namespace BellaLin.ViewModels
             }
         }
         public DelegateCommand AddConditionCommand { get; }
-        private string _waringIconToolTip = string.Empty;
-        public string WaringIconToolTip
+        private string _warningIconToolTip = string.Empty;
+        public string WarningIconToolTip
         {
-            get => _waringIconToolTip;
+            get => _warningIconToolTip;
             set
             {
-                _waringIconToolTip = value;
-                OnPropertyChanged(nameof(WaringIconToolTip));
+                _warningIconToolTip = value;
+                OnPropertyChanged(nameof(WarningIconToolTip));
             }
         }
 
@@ -97,21 +97,21 @@ namespace BellaLin.ViewModels
             // The tab icon is hidden only when the tab is off or has at least one enabled rule,
             // and no rule shows a barcode or file-name warning. An enabled tab whose 3 rules are
             // all off still shows it.
-            WarningIconVisibility = (!IsEnable || (RuleConditionList.Count != 0 && !RuleConditionList.All(r => !r.IsEnable))) && !RuleConditionList.Any(r => r.WarningIconVisibility == System.Windows.Visibility.Visible || r.MacoIconVisibility == System.Windows.Visibility.Visible)
+            WarningIconVisibility = (!IsEnable || (RuleConditionList.Count != 0 && !RuleConditionList.All(r => !r.IsEnable))) && !RuleConditionList.Any(r => r.WarningIconVisibility == System.Windows.Visibility.Visible || r.MacroIconVisibility == System.Windows.Visibility.Visible)
                                     ? System.Windows.Visibility.Collapsed
                                     : System.Windows.Visibility.Visible;
             // The no-rule text applies to an enabled tab with an empty list or no enabled rule.
             var noRule = !IsEnable || (RuleConditionList.Count != 0 && !RuleConditionList.All(r => !r.IsEnable))? string.Empty : Properties.Resources.AddRuleW_ButtonIcon_NoRule ?? "";
-            var waringText = !RuleConditionList.Any(r => r.WarningIconVisibility == System.Windows.Visibility.Visible)
-                ? !RuleConditionList.Any(r => r.MacoIconVisibility == System.Windows.Visibility.Visible)
+            var warningText = !RuleConditionList.Any(r => r.WarningIconVisibility == System.Windows.Visibility.Visible)
+                ? !RuleConditionList.Any(r => r.MacroIconVisibility == System.Windows.Visibility.Visible)
                     ? ""
                     : Properties.Resources.AddRuleW_ButtonIcon_NoFile ?? ""
-                : !RuleConditionList.Any(r => r.MacoIconVisibility == System.Windows.Visibility.Visible)
+                : !RuleConditionList.Any(r => r.MacroIconVisibility == System.Windows.Visibility.Visible)
                     ? Properties.Resources.AddRuleW_ButtonIcon_NoBarCode ?? ""
                     : Properties.Resources.AddRuleW_ButtonIcon_NoBarCode + Environment.NewLine + Properties.Resources.AddRuleW_ButtonIcon_NoFile;
-            WaringIconToolTip = waringText;
+            WarningIconToolTip = warningText;
             // The no-rule text replaces the barcode and file-name text.
-            WaringIconToolTip = !string.IsNullOrEmpty(noRule) ? noRule : WaringIconToolTip;
+            WarningIconToolTip = !string.IsNullOrEmpty(noRule) ? noRule : WarningIconToolTip;
         }
 
         public void SortRuleConditionItem()

@@ -99,7 +99,7 @@ namespace BellaLin.ViewModels
             set { Name = value; OnPropertyChanged(nameof(BarcodeName)); OnPropertyChanged(nameof(EnableSet)); }
         }
 
-        public int MaxLenrgthName => 32;
+        public int MaxLengthName => 32;
 
         public ICommand BarcodeNameEnterKeyCommand { get; }
 
@@ -136,14 +136,14 @@ namespace BellaLin.ViewModels
                 var row = DataBarcode.FirstOrDefault(r => r.Type == b.Type);
                 if (row != null)
                 {
-                    b.Enable = row.StringEsult;
-                    b.CheckDigit = row.CheckDirit;
+                    b.Enable = row.Enable;
+                    b.CheckDigit = row.CheckDigit;
                     b.FullAscii = row.Option;
                 }
             });
             setting.BarcodeSetting.AddRange(DataBarcode
-                .Where(r => r.StringEsult && setting.BarcodeSetting.All(b => b.Type != r.Type))
-                .Select(r => new Barcode { Type = r.Type, Enable = true, CheckDigit = r.CheckDirit, FullAscii = r.Option }));
+                .Where(r => r.Enable && setting.BarcodeSetting.All(b => b.Type != r.Type))
+                .Select(r => new Barcode { Type = r.Type, Enable = true, CheckDigit = r.CheckDigit, FullAscii = r.Option }));
             return setting;
         }
 
@@ -161,7 +161,7 @@ namespace BellaLin.ViewModels
             {
                 return Resources.MsgBox_EditBarCodeW_Warning_SameName;
             }
-            if (!DataBarcode.Any(r => r.StringEsult))
+            if (!DataBarcode.Any(r => r.Enable))
             {
                 return Resources.MsgBox_EditBarCodeW_Warning_BarCodeNotRegistered;
             }
@@ -212,8 +212,8 @@ namespace BellaLin.ViewModels
                 {
                     No = i + 1,
                     Type = type,
-                    StringEsult = saved?.Enable ?? false,
-                    CheckDirit = saved?.CheckDigit ?? false,
+                    Enable = saved?.Enable ?? false,
+                    CheckDigit = saved?.CheckDigit ?? false,
                     Option = saved?.FullAscii ?? false
                 };
             }).ToList();
@@ -266,12 +266,12 @@ namespace BellaLin.ViewModels
         /// <summary>
         /// 読み取るか
         /// </summary>
-        public bool StringEsult { get; set; }
+        public bool Enable { get; set; }
 
         /// <summary>
         /// チェックディジットを確認するか
         /// </summary>
-        public bool CheckDirit { get; set; }
+        public bool CheckDigit { get; set; }
 
         /// <summary>
         /// フルアスキーで読むか

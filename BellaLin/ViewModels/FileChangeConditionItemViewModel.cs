@@ -231,7 +231,7 @@ namespace BellaLin.ViewModels
         /// Also counts the macro and file format drop-downs.
         /// </summary>
         public override bool CanNotScroll() => IsDropDownOpen || IsItemEnabledDropDownOpen
-            || InsertMacroVm.IsMarcoDropDownOpen || IsFileFormatDropDownOpen;
+            || InsertMacroVm.IsMacroDropDownOpen || IsFileFormatDropDownOpen;
 
         /// <summary>
         /// ViewModelデータを設定データに変換
@@ -240,7 +240,7 @@ namespace BellaLin.ViewModels
         {
             // This reverses the constructor: the counter macro is re-appended when the flag is
             // set, so "Invoice" becomes "Invoice[COUNTER]".
-            var fileName = InsertMacroVm.Marco;
+            var fileName = InsertMacroVm.Macro;
             if (InsertMacroVm.NeedAddCounterMacroToEnd)
             {
                 fileName += "[COUNTER]";

@@ -60,7 +60,7 @@ namespace BellaLin.ViewModels
                             && fileMove.RuleConditionList.OfType<FileMoveConditionItemViewModel>().Any(x => x.AppendWriteMode);
             RuleConditionList.OfType<FileChangeConditionItemViewModel>().ToList().ForEach(r =>
             {
-                r.MacoIconVisibility = r.NeedShowWarningIcon() ? Visibility.Visible : Visibility.Collapsed;
+                r.MacroIconVisibility = r.NeedShowWarningIcon() ? Visibility.Visible : Visibility.Collapsed;
                 r.FileFormatIconVisibility = appending && r.FileFormatList[r.SelectedFileFormatIndex].Name != FileFormatString.PDF ? Visibility.Visible : Visibility.Collapsed;
                 r.FileFormatIconTooltip = Properties.Resources.AddRuleW_ButtonIcon_NotPDF;
                 r.AddCounterIconVisibility = appending && r.InsertMacroVm.NeedAddCounterMacroToEnd && r.CanChangeFileName ? Visibility.Visible : Visibility.Collapsed;

@@ -96,7 +96,7 @@ namespace BellaLin.ViewModels
             SelectedAppendWriteModeIndex = setting.OutputSetting.Position == "top" ? 0 : 1;
             AppendWriteMode = setting.OutputSetting.AppendWriteMode;
 
-            InsertMacroVm.MarcoSubject.Subscribe(x => UpdateWarningIcon(warningSubject));
+            InsertMacroVm.MacroSubject.Subscribe(x => UpdateWarningIcon(warningSubject));
             InsertMacroVm.NeedAddCounterMacroToEndSubject.Subscribe(x => warningSubject.OnNext(true));
             // FileFormatSubject belongs to the type, not this instance, so any file-format change
             // re-signals warnings for every rule subscribed to it.
@@ -109,7 +109,7 @@ namespace BellaLin.ViewModels
 
         public override bool CanNotScroll()
         {
-            return IsDropDownOpen || IsItemEnabledDropDownOpen || InsertMacroVm.IsMarcoDropDownOpen;
+            return IsDropDownOpen || IsItemEnabledDropDownOpen || InsertMacroVm.IsMacroDropDownOpen;
         }
 
         private void Browser(System.Windows.Window window)
@@ -134,7 +134,7 @@ namespace BellaLin.ViewModels
                 OutputSetting = new FileMoveOutputSetting()
                 {
                     FolderPath = InsertMacroVm.FolderPath,
-                    CustomPath = InsertMacroVm.Marco,
+                    CustomPath = InsertMacroVm.Macro,
                     Position = SelectedAppendWriteModeIndex == 0 ? "top" : "bottom",
                     AppendWriteMode = AppendWriteMode
                 }
@@ -150,7 +150,7 @@ namespace BellaLin.ViewModels
             // When a macro is set, the separator after the folder is skipped too. For example,
             // with "C:\Out" the prefix "C:\Out\" has length 7. SampleFileName must start with this
             // prefix and be at least this long, or Substring throws.
-            string fileName = InsertMacroVm.Marco == string.Empty ? InsertMacroVm.FolderPath : $"{InsertMacroVm.FolderPath}\\";
+            string fileName = InsertMacroVm.Macro == string.Empty ? InsertMacroVm.FolderPath : $"{InsertMacroVm.FolderPath}\\";
             return InsertMacroVm.SampleFileName.Substring(fileName.Length).Any(x => invalidChar.Contains(x));
         }
     }

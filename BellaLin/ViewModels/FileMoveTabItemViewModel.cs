@@ -167,7 +167,7 @@ namespace BellaLin.ViewModels
         public override void UpdateWarningIcon()
         {
             // The base update runs first, so the tooltip below can be appended to whatever message
-            // it leaves in WaringIconToolTip.
+            // it leaves in WarningIconToolTip.
             base.UpdateWarningIcon();
 
             // ファイル名変更が無効で、一つでも上書き保存が有効になっている場合にアイコンの表示切替
@@ -207,7 +207,7 @@ namespace BellaLin.ViewModels
                         this.WarningIconVisibility = Visibility.Visible;
                         // An empty tooltip takes the message directly; otherwise it is added on a
                         // new line after the existing text.
-                        this.WaringIconToolTip = this.WaringIconToolTip == string.Empty ? warningMsg : this.WaringIconToolTip + Environment.NewLine + warningMsg;
+                        this.WarningIconToolTip = this.WarningIconToolTip == string.Empty ? warningMsg : this.WarningIconToolTip + Environment.NewLine + warningMsg;
 
                         // 上書き保存設定にツールチップを追加
                         this.RuleConditionList.OfType<FileMoveConditionItemViewModel>().ToList().ForEach(x =>

@@ -357,7 +357,7 @@ namespace BellaLin.ViewModels
                     FolderPath = this.DefaultSettingViewModel.Value.FolderPath.Value,
                     FileFormat = this.DefaultSettingViewModel.Value.FileFormat.Value,
                     FileNameMode = this.DefaultSettingViewModel.Value.FileNameMode.Value,
-                    FileName = this.DefaultSettingViewModel.Value.InsertMacroViewModel.Value.Marco
+                    FileName = this.DefaultSettingViewModel.Value.InsertMacroViewModel.Value.Macro
                 },
                 PostProcessingSetting =
                 {

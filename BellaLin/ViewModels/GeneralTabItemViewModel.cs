@@ -21,7 +21,7 @@ namespace BellaLin.ViewModels
     /// </summary>
     public class GeneralTabItemViewModel : INotifyPropertyChanged
     {
-        private const int MaxBarcodeCount = 50;
+        public const int MaxBarcodeCount = 50;
         private string _name;
         private ProfileMode _mode;
         private int _selectedBarcodeIndex = -1;
@@ -166,7 +166,7 @@ namespace BellaLin.ViewModels
         private void EditMetadata(Window owner)
         {
             var window = new MetadataSettingWindow();
-            var vm = new MetadataSettingViewModel(MetadataObject, window.Close, window.MetaDataTargetFileAttrIsInvaild);
+            var vm = new MetadataSettingViewModel(MetadataObject, window.Close, window.MetaDataTargetFileAttrIsInvalid);
             window.DataContext = vm;
             WindowHelper.ShowDialogOnCenter(window, owner);
             var result = vm.GetResult();

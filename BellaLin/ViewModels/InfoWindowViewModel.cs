@@ -107,9 +107,9 @@ namespace BellaLin.ViewModels
         }
         #endregion
 
-        private void CloseView(Object paramater)
+        private void CloseView(Object parameter)
         {
-            (paramater as InfoWindow).Close();
+            (parameter as InfoWindow).Close();
         }
     }
 }

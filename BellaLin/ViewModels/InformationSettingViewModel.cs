@@ -7,7 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using BellaLin.Model;
-using Path = BellaLin.Models.Util.IniUtil;
+using BellaLin.Models.Util;
 using BellaLin.Models.V2;
 using BellaLin.Models.V1;
 using BellaLin.ViewModels.Util;
@@ -45,11 +45,11 @@ namespace BellaLin.ViewModels
 
         public InformationSettingViewModel(CommonSettings commonSetting)
         {
-            string installDir = Path.GetInstallPath();
+            string installDir = IniUtil.GetInstallPath();
             string userlogSetting = System.IO.Path.Combine(installDir, "userlogsetting.txt");
             this.FolderPath.Value = GetUserLogPath(userlogSetting, installDir);
 
-            this.OpenLicenseDialogCommand.Subscribe(OpenLlicense);
+            this.OpenLicenseDialogCommand.Subscribe(OpenLicense);
 
             this.OpenApplicationLogCommand.Subscribe(this.OpenApplicationLog);
 
@@ -58,7 +58,7 @@ namespace BellaLin.ViewModels
             this.OpenSoftwareUpdateDialogCommand.Subscribe(UpdateNewer);
         }
 
-        public void OpenLlicense(object parameter)
+        public void OpenLicense(object parameter)
         {
             var infoWindow = new InfoWindow()
             {
@@ -133,7 +133,7 @@ namespace BellaLin.ViewModels
             var task = Task.Run(async () =>
             {
                 Thread.Sleep(1000);
-                var result = await new UpdateCheckService().CheckUpdate(isInspectMode: false, cancelllationToken: cancelTokenSource.Token);
+                var result = await new UpdateCheckService().CheckUpdate(isInspectMode: false, cancellationToken: cancelTokenSource.Token);
                 updateCheckWindow.Dispatcher.BeginInvoke((Action)updateCheckWindow.Close);
                 return result;
             });
@@ -143,14 +143,14 @@ namespace BellaLin.ViewModels
             task.Wait(); //結果が出るまで待機
             Application.DoEvents();
 
-            var downloadInfo = task.Result.Result;
+            var checkResult = task.Result.Result;
             UpdateInformation updateInformation = task.Result.Information;
 
-            if (downloadInfo == UpdateCheckResult.Succeeded && updateInformation.Result == UpdateCheckResultType.Latest)
+            if (checkResult == UpdateCheckResult.Succeeded && updateInformation.Result == UpdateCheckResultType.Latest)
             {
                 MessageBoxUtil.LatestVersionAlreadyInstalled((ApplicationSettingsWindow)window);
             }
-            else if (downloadInfo == UpdateCheckResult.Failed)
+            else if (checkResult == UpdateCheckResult.Failed)
             {
                 MessageBoxUtil.ErrorNetworkConnection((ApplicationSettingsWindow)window);
             }
@@ -202,7 +202,7 @@ namespace BellaLin.ViewModels
             }
         }
 
-        public static string GetUserLogPath(string userlogSetting, string sBasePath)
+        public static string GetUserLogPath(string userlogSetting, string basePath)
         {
             try
             {
@@ -210,16 +210,16 @@ namespace BellaLin.ViewModels
                 {
                     var keyValueLines = File.ReadAllLines(userlogSetting).Where(t => t.Contains("path")).ToArray();
                     if (keyValueLines.Length == 0)
-                        return System.IO.Path.Combine(sBasePath, "userlog");
+                        return System.IO.Path.Combine(basePath, "userlog");
 
-                    if (keyValueLines[0].Split('=').ToArray().Length < 2)
-                        return System.IO.Path.Combine(sBasePath, "userlog");
+                    if (keyValueLines[0].Split('=').Length < 2)
+                        return System.IO.Path.Combine(basePath, "userlog");
 
                     if (Directory.Exists(keyValueLines[0].Split(new[] { '=' }, 2)[1]))
                     {
-                        if (keyValueLines[0].Split(new[] { '=' }, 2)[1] == System.IO.Path.Combine(sBasePath, "DebugLog"))
+                        if (keyValueLines[0].Split(new[] { '=' }, 2)[1] == System.IO.Path.Combine(basePath, "DebugLog"))
                         {
-                            return System.IO.Path.Combine(sBasePath, "userlog");
+                            return System.IO.Path.Combine(basePath, "userlog");
                         }
                         else
                         {
@@ -228,17 +228,17 @@ namespace BellaLin.ViewModels
                     }
                     else
                     {
-                        return System.IO.Path.Combine(sBasePath, "userlog");
+                        return System.IO.Path.Combine(basePath, "userlog");
                     }
                 }
                 else
                 {
-                    return System.IO.Path.Combine(sBasePath, "userlog");
+                    return System.IO.Path.Combine(basePath, "userlog");
                 }
             }
             catch
             {
-                return System.IO.Path.Combine(sBasePath, "userlog");
+                return System.IO.Path.Combine(basePath, "userlog");
             }
         }
     }

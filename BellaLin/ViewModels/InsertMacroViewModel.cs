@@ -24,7 +24,7 @@ namespace BellaLin.ViewModels
 
         private readonly bool _isFolder;
         private readonly Func<string> _getHotFolderPath;
-        private string _marco;
+        private string _macro;
         private string _folderPath;
         private string _fileFormat = FileFormatString.PDF;
         private bool _needAddCounterMacroToEnd;
@@ -36,7 +36,7 @@ namespace BellaLin.ViewModels
         /// </summary>
         public static Subject<string> FileFormatSubject { get; } = new Subject<string>();
 
-        public Subject<string> MarcoSubject { get; } = new Subject<string>();
+        public Subject<string> MacroSubject { get; } = new Subject<string>();
 
         public Subject<string> SampleFileNameSubject { get; } = new Subject<string>();
 
@@ -52,7 +52,7 @@ namespace BellaLin.ViewModels
         /// <param name="folderPath">フォルダ名の親フォルダ</param>
         public InsertMacroViewModel(string macro, bool canUseBarcodeMacro, bool isFolder, bool canUseCounterMacro, Func<string> hotFolderPath, string folderPath)
         {
-            _marco = macro ?? string.Empty;
+            _macro = macro ?? string.Empty;
             _isFolder = isFolder;
             _getHotFolderPath = hotFolderPath;
             _folderPath = folderPath;
@@ -75,14 +75,14 @@ namespace BellaLin.ViewModels
             InsertCommand = new DelegateCommand(o => InsertMacro(o as Window), () => SelectedMacro != null);
         }
 
-        public string Marco
+        public string Macro
         {
-            get => _marco;
+            get => _macro;
             set
             {
-                _marco = value ?? string.Empty;
-                OnPropertyChanged(nameof(Marco));
-                MarcoSubject.OnNext(_marco);
+                _macro = value ?? string.Empty;
+                OnPropertyChanged(nameof(Macro));
+                MacroSubject.OnNext(_macro);
                 UpdateSample();
             }
         }
@@ -136,9 +136,9 @@ namespace BellaLin.ViewModels
             {
                 if (_isFolder)
                 {
-                    return new OutputFolderSetting { FolderPath = FolderPath ?? string.Empty, CustomPath = Marco }.GetOutputFolderSample();
+                    return new OutputFolderSetting { FolderPath = FolderPath ?? string.Empty, CustomPath = Macro }.GetOutputFolderSample();
                 }
-                var name = new OutputFolderSetting { FolderPath = string.Empty, CustomPath = Marco }.GetOutputFolderSample().TrimStart('\\')
+                var name = new OutputFolderSetting { FolderPath = string.Empty, CustomPath = Macro }.GetOutputFolderSample().TrimStart('\\')
                            + (NeedAddCounterMacroToEnd ? "000" : string.Empty);
                 return name == string.Empty ? string.Empty : name + (FileFormat == FileFormatString.TIFF ? ".tif" : ".pdf");
             }
@@ -148,7 +148,7 @@ namespace BellaLin.ViewModels
 
         public string SelectedMacro { get; set; }
 
-        public bool IsMarcoDropDownOpen { get; set; }
+        public bool IsMacroDropDownOpen { get; set; }
 
         public int SelectionStart
         {
@@ -187,9 +187,9 @@ namespace BellaLin.ViewModels
                     return;
                 }
             }
-            var start = Math.Min(Math.Max(SelectionStart, 0), Marco.Length);
-            var length = Math.Min(Math.Max(SelectionLength, 0), Marco.Length - start);
-            Marco = Marco.Substring(0, start) + macro + Marco.Substring(start + length);
+            var start = Math.Min(Math.Max(SelectionStart, 0), Macro.Length);
+            var length = Math.Min(Math.Max(SelectionLength, 0), Macro.Length - start);
+            Macro = Macro.Substring(0, start) + macro + Macro.Substring(start + length);
             SelectionLength = 0;
             SelectionStart = start + macro.Length;
         }
@@ -199,7 +199,7 @@ namespace BellaLin.ViewModels
         /// </summary>
         public bool CheckFileName(Window window = null)
         {
-            if (string.IsNullOrWhiteSpace(Marco) && !NeedAddCounterMacroToEnd)
+            if (string.IsNullOrWhiteSpace(Macro) && !NeedAddCounterMacroToEnd)
             {
                 MessageBoxUtil.WarningBlankFileName();
                 return false;
@@ -211,7 +211,7 @@ namespace BellaLin.ViewModels
             }
             if (CountCounterMacro() > 1)
             {
-                MessageBoxUtil.WarningMoreThanOneCounterMarco(window);
+                MessageBoxUtil.WarningMoreThanOneCounterMacro(window);
                 return false;
             }
             if (SampleFileName.Length > MaxFileNameLength)
@@ -238,7 +238,7 @@ namespace BellaLin.ViewModels
                 MessageBoxUtil.ShowMessage(Resources.MsgBox_InvalidDestinationPathLength_Text, MessageButton.Close, IconImage.Warning, window);
                 return false;
             }
-            var prefix = Marco == string.Empty ? FolderPath : $"{FolderPath}\\";
+            var prefix = Macro == string.Empty ? FolderPath : $"{FolderPath}\\";
             if (sample.Substring(Math.Min(prefix.Length, sample.Length)).IndexOfAny(new[] { '\\', '/', ':', '*', '?', '"', '<', '>', '|' }) >= 0 || CountCounterMacro() > 1)
             {
                 MessageBoxUtil.WarningInvalidFileName(window);
@@ -250,7 +250,7 @@ namespace BellaLin.ViewModels
         private int CountCounterMacro()
         {
             var counter = Resources.Macrto_ComBoxItem_Counter;
-            return (Marco.Length - Marco.Replace(counter, string.Empty).Length) / counter.Length + (NeedAddCounterMacroToEnd ? 1 : 0);
+            return (Macro.Length - Macro.Replace(counter, string.Empty).Length) / counter.Length + (NeedAddCounterMacroToEnd ? 1 : 0);
         }
 
         private void UpdateSample()

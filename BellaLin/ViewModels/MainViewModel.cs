@@ -142,12 +142,12 @@ namespace BellaLin.ViewModels
                         // cancels the close so the user can correct it.
                         if (mdvm.Result == MessageResult.Save)
                         {
-                            if (HotFolderList.Any(t => t.DefaultSettingViewModel.Value.FileNameMode.Value == FileNameMode.Rename && string.IsNullOrEmpty(t.DefaultSettingViewModel.Value.InsertMacroViewModel.Value.Marco)))
+                            if (HotFolderList.Any(t => t.DefaultSettingViewModel.Value.FileNameMode.Value == FileNameMode.Rename && string.IsNullOrEmpty(t.DefaultSettingViewModel.Value.InsertMacroViewModel.Value.Macro)))
                             {
                                 MessageBoxUtil.ShowMessage(Resources.MsgBox_InvalidFileText, MessageButton.Close, IconImage.Warning, x);
                                 e.Cancel = true;
                             }
-                            else if (HotFolderList.Any(t => t.DefaultSettingViewModel.Value.FileNameMode.Value == FileNameMode.Rename && IsInvalidPath(t.DefaultSettingViewModel.Value.InsertMacroViewModel.Value.Marco)))
+                            else if (HotFolderList.Any(t => t.DefaultSettingViewModel.Value.FileNameMode.Value == FileNameMode.Rename && IsInvalidPath(t.DefaultSettingViewModel.Value.InsertMacroViewModel.Value.Macro)))
                             {
                                 MessageBoxUtil.WarningInvalidFileName(x);
                                 e.Cancel = true;
@@ -282,7 +282,7 @@ namespace BellaLin.ViewModels
             if (setting == null)
             {
                 setting = new AppSetting();
-                setting.Version = "V2";
+                setting.Version = ExportImportUtil.Version;
             }
             return setting;
         }
@@ -300,20 +300,20 @@ namespace BellaLin.ViewModels
                 // Remembers the selected position before the list is rebuilt from the returned
                 // settings; no selection maps to 0.
                 var item = HotFolderList.ToList().Find(x => x.IsSelected.Value);
-                var isSelect = HotFolderList.IndexOf(item);
-                isSelect = isSelect >= 0 ? isSelect : 0;
+                var selectedIndex = HotFolderList.IndexOf(item);
+                selectedIndex = selectedIndex >= 0 ? selectedIndex : 0;
                 HotFolderList.Clear();
                 _currentSetting = result.AppSetting;
                 _currentSetting.FolderSettings.ForEach(x =>
                 {
                     // A common-setting result always selects the first folder; otherwise the
                     // previously selected position is restored.
-                    bool isSelect1 = result.IsCommon ? (result.IsCommon && _currentSetting.FolderSettings.IndexOf(x) == 0) : _currentSetting.FolderSettings.IndexOf(x) == isSelect;
+                    bool isSelected = result.IsCommon ? (result.IsCommon && _currentSetting.FolderSettings.IndexOf(x) == 0) : _currentSetting.FolderSettings.IndexOf(x) == selectedIndex;
                     HotFolderList.Add(new FolderViewModel(x, RemoveFolder)
                     {
                         IsSelected =
                         {
-                            Value = isSelect1
+                            Value = isSelected
                         }
                     });
                 });
@@ -340,7 +340,7 @@ namespace BellaLin.ViewModels
             AppSetting appSetting = new AppSetting
             {
                 CommonSetting = _currentSetting.CommonSetting,
-                Version = "V2"
+                Version = ExportImportUtil.Version
             };
             HotFolderList.ToList().ForEach(x =>
             {

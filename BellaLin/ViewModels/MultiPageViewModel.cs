@@ -93,7 +93,7 @@ namespace BellaLin.ViewModels
 
             PreviousPageCommand.Subscribe(async _ =>
             {
-                await PreviourPage();
+                await PreviousPage();
             });
 
             AfterPageCommand.Subscribe(async _=>
@@ -115,7 +115,7 @@ namespace BellaLin.ViewModels
             });
         }
 
-        private async Task PreviourPage()
+        private async Task PreviousPage()
         {
             // On page 1 this still runs with page 0, which reloads page 1 and disables the back
             // buttons.

@@ -265,18 +265,18 @@ namespace BellaLin.ViewModels
         }
 
         /// <summary>
-        /// Gives "resource： Resource" with the sample file name on the next line. Conditions after
+        /// Gives "label： barcodeName" with the sample file name on the next line. Conditions after
         /// 1 start with a line break.
         /// </summary>
-        private string GetContent(BaseRuleConditionItemViewModel x, string resource, string Resource)
+        private string GetContent(BaseRuleConditionItemViewModel x, string label, string barcodeName)
         {
             if (x.RuleNumber != 1)
             {
-                return $"{Environment.NewLine}{resource}： {Resource}{Environment.NewLine}{x.InsertMacroVm.SampleFileName}";
+                return $"{Environment.NewLine}{label}： {barcodeName}{Environment.NewLine}{x.InsertMacroVm.SampleFileName}";
             }
             else
             {
-                return $"{resource}： {Resource}{Environment.NewLine}{x.InsertMacroVm.SampleFileName}";
+                return $"{label}： {barcodeName}{Environment.NewLine}{x.InsertMacroVm.SampleFileName}";
             }
         }
     }

@@ -11,7 +11,7 @@ namespace BellaLin.ViewModels
     /// </summary>
     public class ScanAreaViewModel : Livet.ViewModel
     {
-        public ReactiveProperty<Ellipse> selectedEllipsed { get; } = new ReactiveProperty<Ellipse>();
+        public ReactiveProperty<Ellipse> selectedEllipse { get; } = new ReactiveProperty<Ellipse>();
 
         public ReactiveProperty<bool> isSelected { get; } = new ReactiveProperty<bool>();
 

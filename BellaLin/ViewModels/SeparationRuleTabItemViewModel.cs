@@ -52,13 +52,13 @@ namespace BellaLin.ViewModels
                 // Out-of-range or non-numeric text is fixed by assigning the property again, which
                 // re-runs this setter with a value in range. "150" becomes "99", "0" or "-3"
                 // becomes "1", and "abc" becomes "1".
-                if (int.TryParse(_pageCount, out int _cnt))
+                if (int.TryParse(_pageCount, out int count))
                 {
-                    if (_cnt > 99)　// 100ページ以上入力した場合
+                    if (count > 99)　// 100ページ以上入力した場合
                     {
                         PageCount = "99";
                     }
-                    else if (_cnt < 1) // 0ページ、または負の値が入力された場合
+                    else if (count < 1) // 0ページ、または負の値が入力された場合
                     {
                         PageCount = "1";
                     }

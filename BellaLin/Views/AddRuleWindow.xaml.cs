@@ -25,7 +25,7 @@ namespace BellaLin.Views
             // アイコンを消す
             IconHelper.RemoveIcon(this);
             // 縮小ボタンを無効にする
-            WindowSystemHelper.DisEnableMiniButton(this);
+            WindowSystemHelper.DisableMinimizeButton(this);
         }
     }
 }

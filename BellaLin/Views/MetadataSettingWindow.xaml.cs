@@ -24,7 +24,7 @@ namespace BellaLin.Views
             IconHelper.RemoveIcon(this);
         }
 
-        private void OnTextBoxPreviewLostKeybordFocusTargetFileMetadataFile(object sender, KeyboardFocusChangedEventArgs e)
+        private void OnTextBoxPreviewLostKeyboardFocusTargetFileMetadataFile(object sender, KeyboardFocusChangedEventArgs e)
         {
             // && binds before ||, so this is (focus going to Cancel) or (window inactive). In
             // either case validation is skipped so the user can still cancel or switch apps.
@@ -46,7 +46,7 @@ namespace BellaLin.Views
             }
         }
 
-        private void OnTextBoxPreviewLostKeybordFocusTargetFileMetadataTag(object sender, KeyboardFocusChangedEventArgs e)
+        private void OnTextBoxPreviewLostKeyboardFocusTargetFileMetadataTag(object sender, KeyboardFocusChangedEventArgs e)
         {
             // This check also reads the tag value and attribute boxes. Editing those alone does
             // not re-run it until this box loses focus again.
@@ -65,7 +65,7 @@ namespace BellaLin.Views
             }
         }
 
-        private void OnTextBoxPreviewLostKeybordFocusTargetFileMetadataAttrubute(object sender, KeyboardFocusChangedEventArgs e)
+        private void OnTextBoxPreviewLostKeyboardFocusTargetFileMetadataAttribute(object sender, KeyboardFocusChangedEventArgs e)
         {
             if (e.NewFocus != null && e.NewFocus.Equals(ButtonCancel) || this.IsActive == false)
             {
@@ -86,7 +86,7 @@ namespace BellaLin.Views
         /// Checks run in order: file, tag, attribute. The first failure shows its warning and
         /// returns false. Returns true only when all three pass.
         /// </summary>
-        internal bool MetaDataTargetFileAttrIsInvaild()
+        internal bool MetaDataTargetFileAttrIsInvalid()
         {
             if (IsValidFileName(this.TextBoxTargetFileMetadataFile.Text) == false)
             {

@@ -26,7 +26,7 @@ namespace BellaLin.Views
             // The base call comes first so the handle exists before the close-button hook is
             // attached to this window.
             base.OnSourceInitialized(e);
-            DisableSystemCloseButtonHelper.AddHookDisableSyatemCloseButtonHandler(this);
+            DisableSystemCloseButtonHelper.AddHookDisableSystemCloseButtonHandler(this);
         }
 
         #endregion

@@ -162,12 +162,12 @@ namespace BellaLin.Tests
             Assert.Equal("yes", IniUtil.GetValue("GUISettings", "001start", "?", SettingIni));
             Assert.Equal("no", IniUtil.GetValue("GUISettings", "visible_condition_enable", "?", SettingIni));
 
-            IniUtil.conditionEnbale = "yes";
+            IniUtil.conditionEnable = "yes";
             IniUtil.Save();
-            IniUtil.conditionEnbale = "no";
+            IniUtil.conditionEnable = "no";
             IniUtil.LoadIni();
 
-            Assert.Equal("yes", IniUtil.conditionEnbale);
+            Assert.Equal("yes", IniUtil.conditionEnable);
             Assert.Equal("no", IniUtil.metaInfo);
         }
     }

@@ -70,7 +70,7 @@ namespace BellaLin.Tests
             Assert.Equal(Resources.MsgBox_EditBarCodeW_Warning_SameName, dialog.Validate());
 
             dialog.BarcodeName = "Other";
-            dialog.DataBarcode.ForEach(row => row.StringEsult = false);
+            dialog.DataBarcode.ForEach(row => row.Enable = false);
             Assert.Equal(Resources.MsgBox_EditBarCodeW_Warning_BarCodeNotRegistered, dialog.Validate());
         }
 

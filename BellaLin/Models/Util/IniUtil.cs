@@ -14,7 +14,7 @@ namespace BellaLin.Models.Util
         public static string start = "yes";
         public static string barOption = "no";
         public static string metaInfo = "no";
-        public static string conditionEnbale = "no";
+        public static string conditionEnable = "no";
 
         /// <summary>
         /// Used when bcuinfo.inf next to the executable is missing or unreadable.
@@ -47,7 +47,7 @@ namespace BellaLin.Models.Util
                 start = GetValue("GUISettings", "001start", "yes", iniFilePath);
                 barOption = GetValue("GUISettings", "visible_barcode_option", "no", iniFilePath);
                 metaInfo = GetValue("GUISettings", "visible_meta_info", "no", iniFilePath);
-                conditionEnbale = GetValue("GUISettings", "visible_condition_enable", "no", iniFilePath);
+                conditionEnable = GetValue("GUISettings", "visible_condition_enable", "no", iniFilePath);
             }
             else
             {
@@ -66,7 +66,7 @@ namespace BellaLin.Models.Util
             WritePrivateProfileString("GUISettings", "001start", start, iniPath);
             WritePrivateProfileString("GUISettings", "visible_barcode_option", barOption, iniPath);
             WritePrivateProfileString("GUISettings", "visible_meta_info", metaInfo, iniPath);
-            WritePrivateProfileString("GUISettings", "visible_condition_enable", conditionEnbale, iniPath);
+            WritePrivateProfileString("GUISettings", "visible_condition_enable", conditionEnable, iniPath);
         }
 
         public static string GetValue(string Section, string Key, string defaultText, string iniFilePath)

@@ -40,8 +40,7 @@ namespace BellaLin.Models.V1
         /// </summary>
         public string GetOutputFolderSample()
         {
-            string customPath = string.Empty;
-            customPath = this.CustomPath;
+            string customPath = this.CustomPath;
             if (customPath == string.Empty)
             {
                 return FolderPath;
@@ -152,7 +151,7 @@ namespace BellaLin.Models.V1
         private string AppendString(string barcode, char c)
         {
             barcode += c.ToString();
-            if (!VaildBarcode(ReplaceDoubleQuotChar(barcode)))
+            if (!ValidBarcode(ReplaceDoubleQuotChar(barcode)))
             {
                 barcode = c.ToString();
             }
@@ -247,7 +246,7 @@ namespace BellaLin.Models.V1
         /// Returns true when the text is a prefix of "[BARCODE L(" or "[BARCODE R(", or a
         /// well-formed partial command after it; more than four quotes is always rejected.
         /// </summary>
-        private bool VaildBarcode(string barcode)
+        private bool ValidBarcode(string barcode)
         {
             string barcodeStart = "[BARCODE L(";
             string barcodeEnd = "[BARCODE R(";

@@ -34,7 +34,7 @@ namespace BellaLin.ViewModels.Util
         /// </summary>
         public static string FolderDialog(string initialFolder, Window window, string defaultFolder)
         {
-            string strConfigPath = string.Empty;
+            string folderPath = string.Empty;
 
             using (var commonOpenFileDialog = new CommonOpenFileDialog())
             {
@@ -46,10 +46,10 @@ namespace BellaLin.ViewModels.Util
                 var result = commonOpenFileDialog.ShowDialog(window);
                 if (result == CommonFileDialogResult.Ok)
                 {
-                    strConfigPath = commonOpenFileDialog.FileName;
+                    folderPath = commonOpenFileDialog.FileName;
                 }
             }
-            return strConfigPath;
+            return folderPath;
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace BellaLin.ViewModels.Util
         /// </summary>
         public static string FileSaveDialog(string initialFolder, Window window, string title, string defaultFileName)
         {
-            string strConfigPath = string.Empty;
+            string filePath = string.Empty;
 
             using (var saveFileDialog = new CommonSaveFileDialog(title))
             {
@@ -72,18 +72,18 @@ namespace BellaLin.ViewModels.Util
 
                 if (result == CommonFileDialogResult.Ok)
                 {
-                    strConfigPath = saveFileDialog.FileName;
+                    filePath = saveFileDialog.FileName;
                 }
             }
 
-            return strConfigPath;
+            return filePath;
         }
         /// <summary>
         /// Open dialog limited to a single XML file.
         /// </summary>
         public static string FileOpenDialog(string initialFolder, Window window)
         {
-            string strConfigPath = string.Empty;
+            string filePath = string.Empty;
 
             using (var openFileDialog = new CommonOpenFileDialog())
             {
@@ -95,11 +95,11 @@ namespace BellaLin.ViewModels.Util
                 var result = openFileDialog.ShowDialog(window);
                 if (result == CommonFileDialogResult.Ok)
                 {
-                    strConfigPath = openFileDialog.FileName;
+                    filePath = openFileDialog.FileName;
                 }
             }
 
-            return strConfigPath;
+            return filePath;
         }
         /// <summary>
         /// Open dialog limited to a single PDF file.

@@ -166,7 +166,7 @@ namespace BellaLin.ViewModels.Util
             string appName = Properties.Resources.MainW_HeadTitle;
             var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_InvalidDestinationFilenameLength_Text, MessageButton.Close, IconImage.Warning, window);
         }
-        public static void WarningMoreThanOneCounterMarco(Window window)
+        public static void WarningMoreThanOneCounterMacro(Window window)
         {
             string appName = Properties.Resources.MainW_HeadTitle;
             var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_InvalidMacroUsage_Text, MessageButton.Close, IconImage.Warning, window);

@@ -45,11 +45,11 @@ namespace BellaLin.Views.Behaviors {
         private void ChangeColumnWidth() {
             var colCount = AssociatedObject.Columns.Count;
             try {
-                double tmepWidth = 0;
+                double otherColumnsWidth = 0;
                 for (int i = 0; i < colCount - 1; i++) {
-                    tmepWidth += AssociatedObject.Columns[i].ActualWidth;
+                    otherColumnsWidth += AssociatedObject.Columns[i].ActualWidth;
                 }
-                AssociatedObject.Columns[colCount - 1].Width = AssociatedObject.ActualWidth - tmepWidth - 2;
+                AssociatedObject.Columns[colCount - 1].Width = AssociatedObject.ActualWidth - otherColumnsWidth - 2;
             } catch {
                 AssociatedObject.Columns[colCount - 1].Width = 200;
             }

@@ -61,9 +61,9 @@ namespace BellaLin.Views.Behaviors {
 
         public double Coordinate_Bottom;
 
-        public double ConsitWidth;
+        public double FullWidth;
 
-        public double ConsitHeight;
+        public double FullHeight;
 
         private double FirstWidthZoom;
 
@@ -176,22 +176,22 @@ namespace BellaLin.Views.Behaviors {
                 BringToFront(canvas);
                 canvas.Focus();
                 if (IsLoad) {
-                    ConsitWidth = ScanWidth;
-                    ConsitHeight = ScanHeight;
+                    FullWidth = ScanWidth;
+                    FullHeight = ScanHeight;
                     PreWidth = image.ActualWidth;
                     PreHeight = image.ActualHeight;
                     // Zoom maps preview pixels to scan units, so it is taken on load only.
                     // Example: ScanWidth 1280 over an image 640 wide gives 2.
-                    FirstWidthZoom = ConsitWidth / image.ActualWidth;
-                    FirstHeightZoom = ConsitHeight / image.ActualHeight;
+                    FirstWidthZoom = FullWidth / image.ActualWidth;
+                    FirstHeightZoom = FullHeight / image.ActualHeight;
                     LoadScanarea();
                     Reset();
                 }
                 if (!IsLoad) {
                     // On a resize only the preview scale changes: size and position are scaled by
                     // new size over previous size, and the kept coordinates stay as they are.
-                    FirstWidthZoom = ConsitWidth / image.ActualWidth;
-                    FirstHeightZoom = ConsitHeight / image.ActualHeight;
+                    FirstWidthZoom = FullWidth / image.ActualWidth;
+                    FirstHeightZoom = FullHeight / image.ActualHeight;
                     widthZoom = image.ActualWidth / PreWidth;
                     heightZoom = image.ActualHeight / PreHeight;
                     ScanArea.Width = (ScanArea.Width - SetWidth) * widthZoom + SetWidth;
@@ -254,10 +254,10 @@ namespace BellaLin.Views.Behaviors {
             Coordinate_Left = Left;
             Coordinate_Right = Right;
             Coordinate_Bottom = Bottom;
-            double showCoorLeft = System.Math.Round(Left / ConsitWidth, 2, System.MidpointRounding.AwayFromZero);
-            double showCoorTop = System.Math.Round(Top / ConsitHeight, 2, System.MidpointRounding.AwayFromZero);
-            double showCoorRight = GetIntNum(Right) > GetIntNum(ConsitWidth) ? 1 : System.Math.Round(Right / ConsitWidth, 2, System.MidpointRounding.AwayFromZero);
-            double showCoorBottom = GetIntNum(Bottom) > GetIntNum(ConsitHeight) ? 1 : System.Math.Round(Bottom / ConsitHeight, 2, System.MidpointRounding.AwayFromZero);
+            double showCoorLeft = System.Math.Round(Left / FullWidth, 2, System.MidpointRounding.AwayFromZero);
+            double showCoorTop = System.Math.Round(Top / FullHeight, 2, System.MidpointRounding.AwayFromZero);
+            double showCoorRight = GetIntNum(Right) > GetIntNum(FullWidth) ? 1 : System.Math.Round(Right / FullWidth, 2, System.MidpointRounding.AwayFromZero);
+            double showCoorBottom = GetIntNum(Bottom) > GetIntNum(FullHeight) ? 1 : System.Math.Round(Bottom / FullHeight, 2, System.MidpointRounding.AwayFromZero);
             ScanTop = Coordinate_Top;
             ScanLeft = Coordinate_Left;
             ScanRight = Coordinate_Right;
@@ -304,7 +304,7 @@ namespace BellaLin.Views.Behaviors {
         private void Canvas_OnMouseUp(object sender, MouseButtonEventArgs e) {
             try {
                 scanareaViewModel.isSelected.Value = false;
-                scanareaViewModel.selectedEllipsed.Value = null;
+                scanareaViewModel.selectedEllipse.Value = null;
             } catch {
 
             }
@@ -314,7 +314,7 @@ namespace BellaLin.Views.Behaviors {
             try {
                 var isLocation = scanareaViewModel.isLocation.Value;
                 var clickPoint = scanareaViewModel.clickPoint.Value;
-                var isSelected = scanareaViewModel.selectedEllipsed.Value;
+                var isSelected = scanareaViewModel.selectedEllipse.Value;
                 if (!scanareaViewModel.isLocation.Value) {
                     scanareaViewModel.setSelected.Value = false;
                     ScanArea.EllipseGrid.Visibility = Visibility.Hidden;
@@ -328,7 +328,7 @@ namespace BellaLin.Views.Behaviors {
             try {
                 if (AssociatedObject.Children.Count != 0) {
                     scanareaViewModel.isSelected.Value = false;
-                    scanareaViewModel.selectedEllipsed.Value = null;
+                    scanareaViewModel.selectedEllipse.Value = null;
                 }
             } catch {
 
@@ -352,7 +352,7 @@ namespace BellaLin.Views.Behaviors {
                 } else {
                     AssociatedObject.Cursor = Cursors.SizeAll;
                 }
-                var selected = scanareaViewModel.selectedEllipsed.Value;
+                var selected = scanareaViewModel.selectedEllipse.Value;
                 var point = scanareaViewModel.clickPoint.Value;
                 double x;
                 double y;

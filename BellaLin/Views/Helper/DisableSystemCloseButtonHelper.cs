@@ -24,15 +24,15 @@ namespace BellaLin.Views.Helper
         /// Works only once the window has an HWND; before that no hook is added and the call does
         /// nothing.
         /// </summary>
-        public static void AddHookDisableSyatemCloseButtonHandler(Window window)
+        public static void AddHookDisableSystemCloseButtonHandler(Window window)
         {
             if (PresentationSource.FromVisual(window) is HwndSource source)
             {
-                source.AddHook(DisableSyatemCloseButtonHandler);
+                source.AddHook(DisableSystemCloseButtonHandler);
             }
         }
 
-        private static IntPtr DisableSyatemCloseButtonHandler(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
+        private static IntPtr DisableSystemCloseButtonHandler(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
         {
             // Each time the window is shown, the Close item of the system menu is grayed out.
             if (msg == WM_SHOWWINDOW)

@@ -10,7 +10,7 @@ namespace BellaLin.Views.Helper
         private const int GWL_STYLE = -16;
         private const int WS_MINIMIZEBOX = 0x00020000;
 
-        public static void DisEnableMiniButton(Window window)
+        public static void DisableMinimizeButton(Window window)
         {
             var windowHandle = new WindowInteropHelper(window).Handle;
             var value = NativeMethods.GetWindowLong(windowHandle, GWL_STYLE);

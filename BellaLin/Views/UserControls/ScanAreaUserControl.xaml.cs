@@ -24,7 +24,7 @@ namespace BellaLin.Views.UserControls
         /// </summary>
         private void Ellipse_OnMouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            ViewModel.selectedEllipsed.Value = (System.Windows.Shapes.Ellipse)sender;
+            ViewModel.selectedEllipse.Value = (System.Windows.Shapes.Ellipse)sender;
             ViewModel.isSelected.Value = true;
             e.Handled = true;
         }
@@ -34,7 +34,7 @@ namespace BellaLin.Views.UserControls
         /// </summary>
         private void Area_OnMouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            ViewModel.selectedEllipsed.Value = null;
+            ViewModel.selectedEllipse.Value = null;
             ViewModel.clickPoint.Value = e.GetPosition(this);
             ViewModel.isSelected.Value = true;
             ViewModel.setSelected.Value = true;

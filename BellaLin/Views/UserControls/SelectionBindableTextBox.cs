@@ -30,7 +30,7 @@ namespace BellaLin.Views.UserControls
         /// </summary>
         private Dictionary<int, string[]> PageControlDict = new Dictionary<int, string[]>()
         {
-            {1, new[] {"ComboBoxMarcoList", "ButtonInsert", "ButtonDeleteFolder"}},
+            {1, new[] {"ComboBoxMacroList", "ButtonInsert", "ButtonDeleteFolder"}},
             {2, new[] {"ButtonInsert", "CheckBoxAddCounter", "ButtonDelete"}},
             {3, new[] {"ButtonInsert", "ButtonDelete", "ButtonBrowser"}}
         };
@@ -246,14 +246,14 @@ namespace BellaLin.Views.UserControls
         private bool IsOnCommandItem(ListBoxItem parentBox, Control control, TextBox textbox)
         {
             var childBox = ControlHelper.GetParentObject<ListBoxItem>(control);
-            var comboBoxMarcoList =
+            var comboBoxMacroList =
                 ControlHelper.GetChildObject<ComboBox>(
-                    ControlHelper.GetParentObject<InsertMacroUserControl>(textbox), "ComboBoxMarcoList");
+                    ControlHelper.GetParentObject<InsertMacroUserControl>(textbox), "ComboBoxMacroList");
 
             // With no enclosing list item, or when both controls share the same item's
             // DataContext, only this control's own macro combo box counts.
             if (parentBox == null || childBox?.DataContext == parentBox.DataContext)
-                if (control == comboBoxMarcoList)
+                if (control == comboBoxMacroList)
                     return true;
             return false;
         }
