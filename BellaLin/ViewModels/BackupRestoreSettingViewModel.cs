@@ -54,7 +54,7 @@ namespace BellaLin.ViewModels
                     if (!Directory.Exists(Path.GetDirectoryName(saveFilePath))
                         || !ExportImportUtil.SaveAppSetting(_getApplicationSettingAction(), _selectedIndex, saveFilePath, isExport: true))
                     {
-                        MessageBoxUtil.Export_OutputPathInvailed(window);
+                        MessageBoxUtil.Export_OutputPathInvalid(window);
                     }
                     else
                         MessageBoxUtil.Export_OK(window);
@@ -65,7 +65,7 @@ namespace BellaLin.ViewModels
                 }
                 catch
                 {
-                    MessageBoxUtil.Export_OutputPathInvailed(window);
+                    MessageBoxUtil.Export_OutputPathInvalid(window);
                 }
             }
         }

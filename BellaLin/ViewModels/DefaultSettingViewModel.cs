@@ -2,7 +2,6 @@ using BellaLin.Models.Util;
 using BellaLin.Models.V1;
 using BellaLin.Models.V2;
 using FolderSetting = BellaLin.Models.V2.FolderSetting;
-using Path = BellaLin.Models.Util.IniUtil;
 using System.Collections.Generic;
 
 namespace BellaLin.ViewModels

@@ -125,7 +125,7 @@ namespace BellaLin.ViewModels
 
         public FileMoveProfile GetSettings()
         {
-            FileMoveProfile setting = new FileMoveProfile()
+            return new FileMoveProfile()
             {
                 ID = RuleNumber,
                 Monitoring = IsEnable,
@@ -139,7 +139,6 @@ namespace BellaLin.ViewModels
                     AppendWriteMode = AppendWriteMode
                 }
             };
-            return setting;
         }
 
         public override  bool IsInvalidPath()
@@ -150,8 +149,8 @@ namespace BellaLin.ViewModels
             // When a macro is set, the separator after the folder is skipped too. For example,
             // with "C:\Out" the prefix "C:\Out\" has length 7. SampleFileName must start with this
             // prefix and be at least this long, or Substring throws.
-            string fileName = InsertMacroVm.Macro == string.Empty ? InsertMacroVm.FolderPath : $"{InsertMacroVm.FolderPath}\\";
-            return InsertMacroVm.SampleFileName.Substring(fileName.Length).Any(x => invalidChar.Contains(x));
+            string prefix = InsertMacroVm.Macro == string.Empty ? InsertMacroVm.FolderPath : $"{InsertMacroVm.FolderPath}\\";
+            return InsertMacroVm.SampleFileName.Substring(prefix.Length).Any(x => invalidChar.Contains(x));
         }
     }
 }

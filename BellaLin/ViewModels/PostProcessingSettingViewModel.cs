@@ -1,7 +1,6 @@
 using BellaLin.Models.V1;
 using BellaLin.Models.V2;
 using FolderSetting = BellaLin.Models.V2.FolderSetting;
-using Path = BellaLin.Models.Util.IniUtil;
 using BellaLin.Models.Util;
 using Reactive.Bindings.Helpers;
 using System.Reactive.Linq;

@@ -43,7 +43,7 @@ namespace BellaLin.ViewModels
 
         public SeparationProfile GetSettings()
         {
-            SeparationProfile setting = new SeparationProfile()
+            return new SeparationProfile()
             {
                 ID = RuleNumber,
                 Monitoring = IsEnable,
@@ -53,7 +53,6 @@ namespace BellaLin.ViewModels
                     DelBarcodePage = IsDeleteContainsBarcodePage,
                 }
             };
-            return setting;
         }
     }
 }

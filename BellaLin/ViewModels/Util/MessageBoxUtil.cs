@@ -19,7 +19,6 @@ namespace BellaLin.ViewModels.Util
 
         public static void WarningUnableSaveSetting()
         {
-            string appName = Properties.Resources.MainW_HeadTitle;
             ShowMessage(global::BellaLin.Properties.Resources.MsgBox_SaveSetting_UnableWrite_Text, MessageButton.Close, IconImage.Warning, null);
         }
         /// <summary>
@@ -29,7 +28,6 @@ namespace BellaLin.ViewModels.Util
         /// </summary>
         public static MessageResult NotSpecifyBarcode(Window window, string info)
         {
-            MessageDialog messageDialog = new MessageDialog();
             var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_AddRuleW_InValidSetting + Environment.NewLine + Environment.NewLine + info + Environment.NewLine + Environment.NewLine
                                 + global::BellaLin.Properties.Resources.MsgBox_AddRuleW_MakeSure, MessageButton.Yes, IconImage.Warning, null);
             return vm.Result;
@@ -59,26 +57,22 @@ namespace BellaLin.ViewModels.Util
         /// </summary>
         public static bool Export(Window window)
         {
-            string appName = Properties.Resources.MsgBox_ExportSetting_Title;
             var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_ExportFile_Text, MessageButton.Yes, IconImage.Question, window);
             return vm.Result == MessageResult.Yes;
         }
         public static void Export_OK(Window window)
         {
-            string appName = Properties.Resources.MsgBox_ExportSetting_Title;
-            var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_ExportSeting_Success_Text, MessageButton.Close, IconImage.Information, window);
+            ShowMessage(global::BellaLin.Properties.Resources.MsgBox_ExportSeting_Success_Text, MessageButton.Close, IconImage.Information, window);
         }
-        public static void Export_OutputPathInvailed(Window window)
+        public static void Export_OutputPathInvalid(Window window)
         {
-            string appName = Properties.Resources.MainW_HeadTitle;
-            var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_ExportSeting_Err_Text, MessageButton.Close, IconImage.Warning, window);
+            ShowMessage(global::BellaLin.Properties.Resources.MsgBox_ExportSeting_Err_Text, MessageButton.Close, IconImage.Warning, window);
         }
         /// <summary>
         /// Shows the import confirmation with no owner window; returns true only for Yes.
         /// </summary>
         public static bool Import()
         {
-            string appName = Properties.Resources.MsgBox_ImportSetting_Title;
             var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_ImportFile_Text, MessageButton.Yes, IconImage.Question, null);
             return vm.Result == MessageResult.Yes;
         }
@@ -87,7 +81,6 @@ namespace BellaLin.ViewModels.Util
         /// </summary>
         public static bool Import_FileInvalid(Window window)
         {
-            string appName = Properties.Resources.MainW_HeadTitle;
             var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_ImportFileErr_Text, MessageButton.Close, IconImage.Warning, window);
             return vm.Result == MessageResult.Yes;
         }
@@ -97,25 +90,21 @@ namespace BellaLin.ViewModels.Util
         /// </summary>
         public static bool FolderRemove()
         {
-            string appName = Properties.Resources.MsgBox_RemoveFolder_Caption;
             var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_RemoveFolder_Text01, MessageButton.DeleteCancel, IconImage.Warning, null);
             return vm.Result == MessageResult.Delete;
         }
 
         public static void WarningInvalidFolder(Window window)
         {
-            string appName = Properties.Resources.MainW_HeadTitle;
-            var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_InvalidFolderText, MessageButton.Close, IconImage.Warning, window);
+            ShowMessage(global::BellaLin.Properties.Resources.MsgBox_InvalidFolderText, MessageButton.Close, IconImage.Warning, window);
         }
         public static void WarningDuplicateTargetFolder(Window window)
         {
-            string appName = Properties.Resources.MainW_HeadTitle;
-            var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_OverlupFolder_Text, MessageButton.Close, IconImage.Warning, window);
+            ShowMessage(global::BellaLin.Properties.Resources.MsgBox_OverlupFolder_Text, MessageButton.Close, IconImage.Warning, window);
         }
         public static void WarningRepetitionTargetFolder(Window window)
         {
-            string appName = Properties.Resources.MainW_HeadTitle;
-            var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_DefaultOutputFolder_Text, MessageButton.Close, IconImage.Warning, window);
+            ShowMessage(global::BellaLin.Properties.Resources.MsgBox_DefaultOutputFolder_Text, MessageButton.Close, IconImage.Warning, window);
         }
         /// <summary>
         /// Each bit of tag adds one line to the message: bit 0 for the target path, bit 1 for the
@@ -124,7 +113,6 @@ namespace BellaLin.ViewModels.Util
         /// </summary>
         public static void WarningInvalidFolders(int tag)
         {
-            string appName = Properties.Resources.MainW_HeadTitle;
             System.String strMsg = Properties.Resources.MsgBox_ProfileChange_Txt1;
             if ((tag & 1) == 1)
             {
@@ -158,58 +146,48 @@ namespace BellaLin.ViewModels.Util
 
         public static void WarningInvalidFileName(Window window)
         {
-            string appName = Properties.Resources.MainW_HeadTitle;
-            var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_InvalidCharactor_Text, MessageButton.Close, IconImage.Warning, window);
+            ShowMessage(global::BellaLin.Properties.Resources.MsgBox_InvalidCharactor_Text, MessageButton.Close, IconImage.Warning, window);
         }
         public static void WarningFileNameTooLong(Window window)
         {
-            string appName = Properties.Resources.MainW_HeadTitle;
-            var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_InvalidDestinationFilenameLength_Text, MessageButton.Close, IconImage.Warning, window);
+            ShowMessage(global::BellaLin.Properties.Resources.MsgBox_InvalidDestinationFilenameLength_Text, MessageButton.Close, IconImage.Warning, window);
         }
         public static void WarningMoreThanOneCounterMacro(Window window)
         {
-            string appName = Properties.Resources.MainW_HeadTitle;
-            var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_InvalidMacroUsage_Text, MessageButton.Close, IconImage.Warning, window);
+            ShowMessage(global::BellaLin.Properties.Resources.MsgBox_InvalidMacroUsage_Text, MessageButton.Close, IconImage.Warning, window);
         }
         public static void WarningTagNull()
         {
-            string appName = Properties.Resources.MainW_HeadTitle;
-            var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_TagNull_Text, MessageButton.Close, IconImage.Warning, null);
+            ShowMessage(global::BellaLin.Properties.Resources.MsgBox_TagNull_Text, MessageButton.Close, IconImage.Warning, null);
         }
 
         public static void WarningAttributeNull()
         {
-            string appName = Properties.Resources.MainW_HeadTitle;
-            var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_AttrbuteNull_Text, MessageButton.Close, IconImage.Warning, null);
+            ShowMessage(global::BellaLin.Properties.Resources.MsgBox_AttrbuteNull_Text, MessageButton.Close, IconImage.Warning, null);
         }
 
         public static void WarningUnsupportedFile(Window window)
         {
-            string appName = Properties.Resources.MainW_HeadTitle;
-            var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_UnsupportedFile_Text, MessageButton.Close, IconImage.Warning, window);
+            ShowMessage(global::BellaLin.Properties.Resources.MsgBox_UnsupportedFile_Text, MessageButton.Close, IconImage.Warning, window);
         }
 
         public static void AlreadyRunning()
         {
-            string appName = Properties.Resources.MainW_HeadTitle;
-            var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_AlreadyRunning_Text, MessageButton.Close, IconImage.Warning, null);
+            ShowMessage(global::BellaLin.Properties.Resources.MsgBox_AlreadyRunning_Text, MessageButton.Close, IconImage.Warning, null);
         }
         public static void AlreadyRunning_User1()
         {
-            string appName = Properties.Resources.MainW_HeadTitle;
-            var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_AlreadyRunning_Text, MessageButton.Close, IconImage.Warning, null);
+            ShowMessage(global::BellaLin.Properties.Resources.MsgBox_AlreadyRunning_Text, MessageButton.Close, IconImage.Warning, null);
         }
         public static void AlreadyRunning_User2()
         {
-            string appName = Properties.Resources.MainW_HeadTitle;
-            var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_AlreadyRunning_Text, MessageButton.Close, IconImage.Warning, null);
+            ShowMessage(global::BellaLin.Properties.Resources.MsgBox_AlreadyRunning_Text, MessageButton.Close, IconImage.Warning, null);
         }
         /// <summary>
         /// Returns true only when the user accepts with Yes.
         /// </summary>
         public static bool NewVersionAvailable(Window window)
         {
-            string appName = Properties.Resources.MainW_HeadTitle;
             var vm = ShowMessage(
                 global::BellaLin.Properties.Resources.MsgBox_NewVersionAvailable_Text01 + System.Environment.NewLine +
                 global::BellaLin.Properties.Resources.MsgBox_NewVersionAvailable_Text02, MessageButton.Yes,
@@ -219,14 +197,12 @@ namespace BellaLin.ViewModels.Util
         }
         public static void ErrorNetworkConnection(Window window)
         {
-            string appName = Properties.Resources.MainW_HeadTitle;
-            var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_ConnectionError_Text01 + System.Environment.NewLine +
+            ShowMessage(global::BellaLin.Properties.Resources.MsgBox_ConnectionError_Text01 + System.Environment.NewLine +
                                  global::BellaLin.Properties.Resources.MsgBox_ConnectionError_Text02, MessageButton.Close, IconImage.Error, window);
         }
         public static void LatestVersionAlreadyInstalled(Window window)
         {
-            string appName = Properties.Resources.MainW_HeadTitle;
-            var vm = ShowMessage(global::BellaLin.Properties.Resources.MsgBox_NotificationLatest_Text01 + System.Environment.NewLine +
+            ShowMessage(global::BellaLin.Properties.Resources.MsgBox_NotificationLatest_Text01 + System.Environment.NewLine +
                                  global::BellaLin.Properties.Resources.MsgBox_NotificationLatest_Text02, MessageButton.Close, IconImage.Information, window);
         }
 
