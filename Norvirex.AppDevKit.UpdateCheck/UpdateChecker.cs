@@ -87,23 +87,24 @@ namespace Norvirex.AppDevKit.UpdateCheck
             FirmwareInformation firmInfo, IOSEnviroment osEnviroment, string prefixModelName = null, IWebProxy proxy = null, InspectMode mode = InspectMode.Off, CancellationToken? token = null)
         {
             var requestInfoList = RequestInfoHelperForFirmare.ToRequestInfoForFirmware(firmInfo, osEnviroment, prefixModelName, mode);
-            var hashTable = new List<KeyValuePair<FirmwareVersion, UpdateInformation>>();
+            var updateCheckResults = new List<KeyValuePair<FirmwareVersion, UpdateInformation>>();
             foreach (var item in requestInfoList)
             {
-                // Versions of one firmware are checked one at a time, so hashTable keeps the order
-                // that ToRequestInfoForFirmware produced. A null reply, a missing FirmUpdateInfo,
-                // or any result other than UpdateExists all give an empty UpdateInformation. The
-                // caller therefore always gets one entry per requested version.
+                // Versions of one firmware are checked one at a time, so updateCheckResults keeps the
+                // order that ToRequestInfoForFirmware produced. A null reply, a missing
+                // FirmUpdateInfo, or any result other than UpdateExists all give an empty
+                // UpdateInformation. The caller therefore always gets one entry per requested
+                // version.
                 var info = await this.CheckUpdatesForFirmwareAsnyc(item.Value, proxy, mode, token).ConfigureAwait(false);
                 UpdateInformation updateInfo = info?.FirmUpdateInfo?.VersionCheck == VersionCheckResult.UpdateExists ?
                     new UpdateInformation(info.FirmUpdateInfo.Path, info.FirmUpdateInfo.LatestVersion) :
                     new UpdateInformation();
 
-                hashTable.Add(new KeyValuePair<FirmwareVersion, UpdateInformation>(item.Key, updateInfo));
+                updateCheckResults.Add(new KeyValuePair<FirmwareVersion, UpdateInformation>(item.Key, updateInfo));
             }
 
 
-            return new FirmwareUpdateInformation(firmInfo, hashTable);
+            return new FirmwareUpdateInformation(firmInfo, updateCheckResults);
         }
 
 
@@ -174,10 +175,10 @@ namespace Norvirex.AppDevKit.UpdateCheck
             // A null input list, or a helper that returns null, becomes an empty list. This lets
             // the request creation and the result mapping below run without null checks when only
             // firmware or only applications are given.
-            var InformationList = (firmwareInformationList == null ? null : RequestInfoHelperForUpdateTool.ToFirmwareInformationWithOrderNumber(firmwareInformationList)) ?? new List<Communication.XML.Common.FirmwareInformationWithOrderNumber>();
+            var firmwareInformationListWithOrderNumber = (firmwareInformationList == null ? null : RequestInfoHelperForUpdateTool.ToFirmwareInformationWithOrderNumber(firmwareInformationList)) ?? new List<Communication.XML.Common.FirmwareInformationWithOrderNumber>();
             var applicationInformationListWithOrderNumber = (applicationInformationList == null ? null : RequestInfoHelperForUpdateTool.ToApplicationInformationWithOrderNumber(applicationInformationList)) ?? new List<Communication.XML.Common.ApplicationsInformationWithOrderNumber>();
 
-            var requestInfo = new RequestInfoForUpdateToolCreater().CreateRequestInfo(InformationList, applicationInformationListWithOrderNumber, osEnviroment, mode);
+            var requestInfo = new RequestInfoForUpdateToolCreater().CreateRequestInfo(firmwareInformationListWithOrderNumber, applicationInformationListWithOrderNumber, osEnviroment, mode);
 
             // Exactly one request is sent for all firmware and applications together. This differs
             // from the per-item requests of the other overloads.
@@ -194,7 +195,7 @@ namespace Norvirex.AppDevKit.UpdateCheck
             // Firmware and application results are both taken from the same single response. The
             // lists with order numbers built above are passed in so that each returned entry can
             // be matched back to the item it was requested for.
-            var firmResult = FirmwareUpdateInformationHelper.ToUpdateInformation(InformationList, responseInfo);
+            var firmResult = FirmwareUpdateInformationHelper.ToUpdateInformation(firmwareInformationListWithOrderNumber, responseInfo);
             var appResult = ApplicationUpdateInformationHelper.ToUpdateInformation(applicationInformationListWithOrderNumber, responseInfo);
 
 
@@ -240,7 +241,7 @@ namespace Norvirex.AppDevKit.UpdateCheck
             ApplicationsInformation applicationInformation, IOSEnviroment osEnviroment, IWebProxy proxy = null, InspectMode mode = InspectMode.Off, CancellationToken? token = null)
         {
             var requestInfoList = RequestInfoHelperForApplication.ToRequestInfoForAppliUpdateFile(applicationInformation, osEnviroment, mode);
-            var hashTable = new List<KeyValuePair<ApplicationVersion, UpdateInformation>>();
+            var updateCheckResults = new List<KeyValuePair<ApplicationVersion, UpdateInformation>>();
             foreach (var item in requestInfoList)
             {
                 // Versions are awaited in sequence, as in the firmware path. Every request entry
@@ -251,9 +252,9 @@ namespace Norvirex.AppDevKit.UpdateCheck
                       info?.UpdateInfo?.VersionCheck == VersionCheckResult.UpdateExists
                       ? new UpdateInformation(info.UpdateInfo.Path, info.UpdateInfo.LatestVersion)
                       : new UpdateInformation();
-                hashTable.Add(new KeyValuePair<ApplicationVersion, UpdateInformation>(item.Key, updateInfo));
+                updateCheckResults.Add(new KeyValuePair<ApplicationVersion, UpdateInformation>(item.Key, updateInfo));
             }
-            return new ApplicationsUpdateInformation(applicationInformation, hashTable);
+            return new ApplicationsUpdateInformation(applicationInformation, updateCheckResults);
         }
 
 

@@ -166,7 +166,7 @@ namespace BellaLin.ViewModels
         private void EditMetadata(Window owner)
         {
             var window = new MetadataSettingWindow();
-            var vm = new MetadataSettingViewModel(MetadataObject, window.Close, window.MetaDataTargetFileAttrIsInvalid);
+            var vm = new MetadataSettingViewModel(MetadataObject, window.Close, window.MetaDataTargetFileAttrIsValid);
             window.DataContext = vm;
             WindowHelper.ShowDialogOnCenter(window, owner);
             var result = vm.GetResult();

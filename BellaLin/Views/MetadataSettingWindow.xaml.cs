@@ -86,7 +86,7 @@ namespace BellaLin.Views
         /// Checks run in order: file, tag, attribute. The first failure shows its warning and
         /// returns false. Returns true only when all three pass.
         /// </summary>
-        internal bool MetaDataTargetFileAttrIsInvalid()
+        internal bool MetaDataTargetFileAttrIsValid()
         {
             if (IsValidFileName(this.TextBoxTargetFileMetadataFile.Text) == false)
             {

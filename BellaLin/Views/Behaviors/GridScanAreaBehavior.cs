@@ -312,9 +312,6 @@ namespace BellaLin.Views.Behaviors {
 
         private void Canvas_OnMouseDown(object sender, MouseButtonEventArgs e) {
             try {
-                var isLocation = scanareaViewModel.isLocation.Value;
-                var clickPoint = scanareaViewModel.clickPoint.Value;
-                var isSelected = scanareaViewModel.selectedEllipse.Value;
                 if (!scanareaViewModel.isLocation.Value) {
                     scanareaViewModel.setSelected.Value = false;
                     ScanArea.EllipseGrid.Visibility = Visibility.Hidden;

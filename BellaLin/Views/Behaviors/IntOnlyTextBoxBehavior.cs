@@ -36,31 +36,31 @@ namespace BellaLin.Views.Behaviors {
         }
 
         private void AssociatedObject_TextChanged(object sender, TextChangedEventArgs e) {
-            TextBox Tbox = (TextBox)sender;
+            TextBox textBox = (TextBox)sender;
             // With no number styles TryParse refuses a sign or spaces, so they are stripped; digits
             // past int range are kept.
-            if (!int.TryParse(Tbox.Text, System.Globalization.NumberStyles.None, null, out int resultNumber)) {
-                Tbox.Text = Regex.Replace(Tbox.Text, "[^0-9]", "");
-                Tbox.SelectionStart = Tbox.Text.Length;    // 光标定位到文本框文本最后
+            if (!int.TryParse(textBox.Text, System.Globalization.NumberStyles.None, null, out int resultNumber)) {
+                textBox.Text = Regex.Replace(textBox.Text, "[^0-9]", "");
+                textBox.SelectionStart = textBox.Text.Length;    // 光标定位到文本框文本最后
 
             }
             // Only one leading zero is removed per pass; setting Text raises TextChanged again,
             // which removes the next.
-            if (Tbox.Text.Length >= 2 && Tbox.Text.Substring(0, 1) == "0") {
-                Tbox.Text = Tbox.Text.Remove(0, 1);
-                Tbox.SelectionStart = Tbox.Text.Length;    // 光标定位到文本框文本最后
+            if (textBox.Text.Length >= 2 && textBox.Text.Substring(0, 1) == "0") {
+                textBox.Text = textBox.Text.Remove(0, 1);
+                textBox.SelectionStart = textBox.Text.Length;    // 光标定位到文本框文本最后
             }
 
-            if (Tbox.Text.ToString() == "0") {
+            if (textBox.Text == "0") {
                 if (!IsFromFirst) {
-                    Tbox.Text = "";
-                    Tbox.SelectionStart = Tbox.Text.Length;    // 光标定位到文本框文本最后
+                    textBox.Text = "";
+                    textBox.SelectionStart = textBox.Text.Length;    // 光标定位到文本框文本最后
                 }
             }
             // Trim resets the caret, so its position is saved and put back.
-            int start = Tbox.SelectionStart;
-            Tbox.Text = Tbox.Text.Trim();
-            Tbox.SelectionStart = start;
+            int start = textBox.SelectionStart;
+            textBox.Text = textBox.Text.Trim();
+            textBox.SelectionStart = start;
         }
     }
 }
